@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AdjustPosition : MonoBehaviour {
+
+	public float posy=0.15f;
+
+	void Start () 
+	{
+		transform.position = new Vector3(transform.position.x,  transform.position.y + posy,  transform.position.z);
+
+	}
+}

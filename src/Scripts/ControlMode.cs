@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum ControlMode {
+	simple = 1,
+	touch = 2
+}

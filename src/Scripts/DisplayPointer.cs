@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+
+public class DisplayPointer : MonoBehaviour {
+	public GameObject pointingArrows;
+	private Transform _object;
+	private bool lookat = false;
+
+	// Use this for initialization
+	void Start () {
+		pointingArrows.SetActive( false);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (_object != null && lookat)
+		{
+			transform.LookAt( _object.transform.position);
+		}
+	}
+
+	public void EnablePointer( Transform obj)
+	{
+		pointingArrows.SetActive( true);
+		_object = obj;
+		StartCoroutine( "directToward");
+
+	}
+
+	IEnumerator directToward()
+	{
+		lookat = true;
+		yield return new WaitForSeconds( 5);
+		lookat = false;
+
+		pointingArrows.SetActive( false);
+	}
+}

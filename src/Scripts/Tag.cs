@@ -1,0 +1,49 @@
+using UnityEngine;
+using System.Collections;
+
+public class Tag : MonoBehaviour {
+	public CarCameras cam;
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		transform.position=new Vector3(cam.target.position.x,cam.target.position.y,cam.target.position.z);
+	}
+
+	public IEnumerator LerpToVehicle(Transform to)
+	{
+		cam.target=transform;
+		StartCoroutine(LerpHeight(cam.height,10));
+		float speed=1.0f;
+		while (Mathf.Abs(transform.position.magnitude - to.position.magnitude)>=.25f) {
+			
+			transform.position= Vector3.Lerp(transform.position,to.position,speed*Time.deltaTime);
+			transform.rotation= Quaternion.Lerp(transform.rotation,to.rotation,speed*Time.deltaTime);
+			speed+=.2f;
+			yield return new WaitForSeconds(0.01f);
+		}
+		cam.target=to;
+	}
+
+	public IEnumerator LerpHeight(float from,float to)
+	{
+		float difference = Mathf.Abs(from-to);
+		float step=difference/10f;
+		if(to>from)
+		{
+			while (cam.height<to) {
+				cam.height+=step;
+				yield return new WaitForSeconds(0.025f);
+			}
+		}
+		else if(to<from)
+		{
+			while(cam.height>to){
+				cam.height-=step;
+				yield return new WaitForSeconds(0.025f);
+			}
+		}
+	}
+}

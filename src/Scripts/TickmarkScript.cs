@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.Collections;
+
+public class TickmarkScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	public void showTickMark()
+	{
+		StartCoroutine("show");
+	}
+
+	IEnumerator show()
+	{
+		gameObject.SetActive(true);
+		yield return new WaitForSeconds(2.0f);
+		gameObject.SetActive(false);
+	}
+}
