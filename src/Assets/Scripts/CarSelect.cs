@@ -720,6 +720,7 @@ public class CarSelect : MonoBehaviour {
 	}
 
 	public void RestorePurchases(){
+		OnRestorePurchasesComplete();
 	}
 
 	void OnRestorePurchasesFailed( string errMessage ){

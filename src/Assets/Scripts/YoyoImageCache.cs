@@ -9,7 +9,7 @@ public class YoyoImageCache : MonoBehaviour
 	public static bool bUrlLoad = false;
 	public static string clickURL="";
 	public static string campaign="";
-	string url = "http://api.example/games/init?game_id=YOUR_GAME_ID";
+	public string url = "http://api.example/games/init?game_id=YOUR_GAME_ID";
 	string oldURL="";
 
 	//For ads

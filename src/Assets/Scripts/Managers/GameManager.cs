@@ -1513,6 +1513,8 @@ public class GameManager : MonoBehaviour
 
 
                     _achievements();
+                    CarAndLevelUnlockManager.instance.CheckIfLevelIsAlreadyUnlocked();
+                    CarAndLevelUnlockManager.instance.CheckIfCarIsAlreadyUnlocked();
 
                     currentGameState = AllGameStates.OTHER;
                     break;
