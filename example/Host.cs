@@ -40,14 +40,17 @@ public static class Host {
 		VehicleControl car = GameManager.gameManager.myCar;
 		Rigidbody body = car.GetComponent<Rigidbody> ();
 		Vector2 wheel = UIManager.ui.steering.transform.position;
+		float pointer = 0;
 		Input.mousePosition = wheel + Vector2.up * 100;
 		Input.SetMouseButton (0, true);
+		EngineHost.Frame ();
 		for (float t = 0; t < seconds && spot.enabled; t += 0.02f) {
 			Vector3 to = spot.transform.position - car.transform.position;
 			to.y = 0;
 			float speed = Vector3.Dot (body.velocity, car.transform.forward);
 			float angle = to.magnitude < 2 ? 0 : Mathf.Clamp (10 * Vector3.SignedAngle (car.transform.forward, to, Vector3.up), -170, 170);
-			Input.mousePosition = wheel + 100 * new Vector2 (Mathf.Sin (angle * Mathf.Deg2Rad), Mathf.Cos (angle * Mathf.Deg2Rad));
+			pointer += angle - UIManager.ui.steering.GetAngle ();
+			Input.mousePosition = wheel + 100 * new Vector2 (Mathf.Sin (pointer * Mathf.Deg2Rad), Mathf.Cos (pointer * Mathf.Deg2Rad));
 			bool stopHere = !spot.isCheckpoint && to.magnitude <= speed * speed / (2 * car.brakeDeceleration) + 0.3f;
 			UIManager.ui.Accelerator (!stopHere && speed < 8 ? 1 : 0);
 			UIManager.ui.Brake (stopHere && speed > 0.01f ? 1 : 0);

@@ -217,6 +217,10 @@ public static class Scenes {
 		ModeselectionScript modes = root.AddComponent<ModeselectionScript> ();
 		modes.pages = new[] { Obj ("Page 0", root.transform), Obj ("Page 1", root.transform, false) };
 		modes.leftButton = Btn ("Left", root.transform, null, false);
+		Btn ("Right", root.transform, modes.NextPage);
+		Snap snap = root.AddComponent<Snap> ();
+		snap.scroller = Rect ("Scroller", root.transform, Vector2.zero);
+		snap.snapPoints = new float[] { 0, -800, -1600 };
 		ChapterCard (modes.pages [0].transform, "licence", menu.OpenDrivingTest);
 		ChapterCard (modes.pages [0].transform, "unlockbase", menu.OpenBasementParking);
 		ChapterCard (modes.pages [0].transform, "unlockCarTest", menu.OpencarTest);
@@ -281,6 +285,7 @@ public static class Scenes {
 		g.handling = new[] { 3, 3, 4, 3, 5, 2, 5, 3, 2, 4, 5 };
 		g.speedBar = Add<Slider> ("SpeedBar", t);
 		g.handlingBar = Add<Slider> ("HandlingBar", t);
+		g.speedBar.maxValue = g.handlingBar.maxValue = 5;
 		g.dots = new Transform[CarCount];
 		g.carPageButtons = new Button[CarCount];
 		for (int i = 0; i < CarCount; i++) {
@@ -378,7 +383,7 @@ public static class Scenes {
 			MainParker spot = Add<MainParker> (i == 1 ? "Checkpoint" : "Parking " + i, null, i == 0);
 			spot.transform.position = ParkingSpots [i];
 			spot.isCheckpoint = i == 1;
-			spot.showReversePointer = i == 2;
+			spot.showReversePointer = i == 1;
 			spot.gameObject.AddComponent<BoxCollider> ().isTrigger = true;
 			gm.allParkings [i] = spot;
 		}
@@ -447,7 +452,8 @@ public static class Scenes {
 		Btn ("Home", end.transform, levelEnd.Home);
 		Btn ("Retry", end.transform, levelEnd.Retry);
 		Transform garage = Obj ("GarageButtons", end.transform).transform;
-		Btn ("Garage", garage, null).gameObject.AddComponent<GarageButtons> ();
+		GarageButtons toGarage = Btn ("Garage", garage, null).gameObject.AddComponent<GarageButtons> ();
+		toGarage.GetComponent<Button> ().onClick.AddListener (toGarage.OpenGarage);
 		end.SetActive (false);
 		Obj ("PromoHead", hud).AddComponent<PromoImageHead> ();
 
@@ -484,6 +490,7 @@ public static class Scenes {
 		StopSign stop = Add<StopSign> ("StopSign", null);
 		StopSign line = Add<StopSign> ("StopLine", stop.transform);
 		line.isStopper = true;
+		line.gameObject.AddComponent<RestrictedArea> ().signalDodge = true;
 		stop.myChild = line.transform;
 		StopSign1 stop1 = Add<StopSign1> ("StopSign1", null);
 		Add<StopSign1> ("StopLine1", stop1.transform).isStopper = true;

@@ -6,9 +6,11 @@ public class LevelEnd : MonoBehaviour {
 	public GameObject winScreen;
 	public GameObject loseScreen;
 
+	// shown as the level is won (GAMEWIN), lost or out of time
 	void OnEnable () {
-		winScreen.SetActive (UIManager.ui.bGameWon);
-		loseScreen.SetActive (!UIManager.ui.bGameWon);
+		bool won = GameManager.gameManager.currentGameState == GameManager.AllGameStates.GAMEWIN;
+		winScreen.SetActive (won);
+		loseScreen.SetActive (!won);
 	}
 
 	public void Home () {

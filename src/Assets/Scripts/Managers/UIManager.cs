@@ -38,6 +38,7 @@ public class UIManager : MonoBehaviour {
 	public bool adWatched;
 	[HideInInspector]
 	public bool bGameWon;
+	bool timerCounting;
 
 	void Awake () {
 		ui = this;
@@ -48,9 +49,15 @@ public class UIManager : MonoBehaviour {
 		UpdateDrive ();
 	}
 
+	// a timed level runs out when the time left, once counting, reaches 0
 	void LateUpdate () {
 		GameManager gm = GameManager.gameManager;
-		if (gm.hasTimer && !GameManager.levelEnd && gm.currentGameState == GameManager.AllGameStates.INGAME && gm.timeRemaining <= 0) {
+		if (!gm.hasTimer || GameManager.levelEnd || gm.currentGameState != GameManager.AllGameStates.INGAME) {
+			return;
+		}
+		if (gm.timeRemaining > 0) {
+			timerCounting = true;
+		} else if (timerCounting) {
 			gm.TimeUp ();
 		}
 	}
