@@ -16,35 +16,24 @@ public class Animator : Behaviour
     public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => playedStates.Add(stateName);
 }
 
-public class AudioClip : Object { public float length { get; set; } }
+public class AudioClip : Object { }
 public class AudioSource : Behaviour
 {
     public AudioClip clip { get; set; }
     public float volume { get; set; } = 1f;
-    public float pitch { get; set; } = 1f;
-    public bool mute { get; set; }
-    public bool loop { get; set; }
     public bool playOnAwake { get; set; } = true;
     public float spatialBlend { get; set; }
     public bool isPlaying { get; private set; }
-    public void Play() => isPlaying = true;
-    public void Stop() => isPlaying = false;
-    public void Pause() => isPlaying = false;
-    public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
     // playOnAwake: enabling the component starts its clip, disabling stops it.
     internal override void EnabledChanged() { isPlaying = enabled && playOnAwake && clip != null && gameObject.activeInHierarchy; }
 }
 public class AudioListener : Behaviour
 {
     public static float volume { get; set; } = 1f;
-    public static bool pause { get; set; }
 }
 
 public class Camera : Behaviour
 {
-    public float fieldOfView { get; set; } = 60f;
-    public float nearClipPlane { get; set; } = 0.3f;
-    public float farClipPlane { get; set; } = 1000f;
     // The first enabled camera on an active object tagged MainCamera, else the first one.
     public static Camera main
     {
@@ -61,28 +50,15 @@ public class Camera : Behaviour
         }
     }
 }
-public class Projector : Behaviour
-{
-    public Material material { get; set; }
-    public float orthographicSize { get; set; } = 10f;
-    public float fieldOfView { get; set; } = 60f;
-}
-public class Light : Behaviour
-{
-    public Color color { get; set; } = Color.white;
-    public float intensity { get; set; } = 1f;
-}
+public class Projector : Behaviour { }
 
 public class Renderer : Component
 {
     public bool enabled { get; set; } = true;
     Material[] mats = new Material[0];
     bool owned;
-    public Material sharedMaterial { get => mats.Length > 0 ? mats[0] : null; set { mats = new[] { value }; owned = false; } }
-    public Material[] sharedMaterials { get => (Material[])mats.Clone(); set { mats = (Material[])value.Clone(); owned = false; } }
     // As in Unity, .material(s) hands out this renderer's own copy of the shared material(s).
     public Material material { get { Own(); return mats.Length > 0 ? mats[0] : null; } set { mats = new[] { value }; owned = true; } }
-    public Material[] materials { get { Own(); return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); owned = true; } }
     void Own()
     {
         if (owned) return; owned = true;
@@ -119,7 +95,6 @@ public class Texture2D : Texture
         return true;
     }
     static int BE(byte[] b, int o) => (b[o] << 24) | (b[o + 1] << 16) | (b[o + 2] << 8) | b[o + 3];
-    public void Apply() { }
 }
 public class Sprite : Object
 {
@@ -131,10 +106,10 @@ public class Sprite : Object
 }
 
 [RequireComponent(typeof(RectTransform))]
-public class Canvas : Behaviour { public int sortingOrder { get; set; } }
+public class Canvas : Behaviour { }
 
 // An HTTP GET that completes in the background; file:// URLs are read at once.
-public class WWW : CustomYieldInstruction, IDisposable
+public class WWW : CustomYieldInstruction
 {
     static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
     volatile bool done;
@@ -166,8 +141,6 @@ public class WWW : CustomYieldInstruction, IDisposable
         });
     }
     public string url { get; }
-    public bool isDone => done;
-    public float progress => done ? 1f : 0f;
     public string error => done ? _error : null;
     public byte[] bytes => done && _bytes != null ? _bytes : new byte[0];
     public string text
@@ -180,5 +153,4 @@ public class WWW : CustomYieldInstruction, IDisposable
     }
     public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
     public override bool keepWaiting => !done;
-    public void Dispose() { }
 }

@@ -502,7 +502,6 @@ public static class EngineHost
     public static readonly List<string> OpenedUrls = new List<string>();
     public static bool QuitCalled { get; set; }
     public static bool Echo { get; set; } = true;
-    public static readonly Dictionary<string, Object> Resources = new Dictionary<string, Object>();
     public static IReadOnlyList<string> LoadedScenes => Engine.loaded;
 
     public static void RegisterScene(string name, int buildIndex, Action build)
@@ -511,7 +510,6 @@ public static class EngineHost
         Engine.scenesByName[name] = d; Engine.scenesByIndex[buildIndex] = d;
     }
     // Loads a registered scene at once (not queued); Start runs in the next Frame.
-    public static void LoadScene(string name, bool additive = false) => LoadNow(name, additive);
     public static void LoadScene(int buildIndex, bool additive = false) => LoadNow(buildIndex, additive);
     static void LoadNow(object key, bool additive)
     {
@@ -519,8 +517,6 @@ public static class EngineHost
         if (d == null) Debug.LogError("Scene '" + key + "' couldn't be loaded because it has not been added to the build settings.");
         else Engine.DoLoad(d, additive, null);
     }
-    // Runs code that creates objects as a scene file would: Awake/OnEnable wait until it returns.
-    public static void Build(Action build) => Engine.RunBuilder(build, null);
     public static void Frame(float dt = 0.02f) => Engine.Frame(dt);
     public static void Step(float seconds, float dt = 0.02f)
     {
@@ -531,7 +527,7 @@ public static class EngineHost
     {
         Engine.ResetAll();
         PlayerPrefs.DeleteAll(); Input.Reset(); Time.Reset(); Application.Reset();
-        Random.InitState(0); AudioListener.volume = 1; AudioListener.pause = false; QualitySettings.level = 3;
+        Random.InitState(0); AudioListener.volume = 1; QualitySettings.level = 3;
         Log.Clear(); Errors.Clear(); OpenedUrls.Clear(); QuitCalled = false;
     }
     internal static void Write(string line) { lock (Log) Log.Add(line); if (Echo) Console.WriteLine(line); }

@@ -10,8 +10,8 @@ namespace UnityEngine;
 
 public class UnityException : Exception { public UnityException(string m) : base(m) { } }
 
-public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-public enum Space { World, Self }
+public enum SendMessageOptions { RequireReceiver }
+public enum Space { Self = 1 }
 
 public class Object
 {
@@ -20,7 +20,6 @@ public class Object
     [NoCopy] internal bool destroyed;
     [NoCopy] string _name = "";
     public virtual string name { get => _name; set => _name = value ?? ""; }
-    public int GetInstanceID() => id;
     public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
     public override bool Equals(object o) => o is Object ob ? this == ob : o == null && destroyed;
     public override int GetHashCode() => id;
@@ -34,11 +33,8 @@ public class Object
         return ReferenceEquals(a, b);
     }
     public static bool operator !=(Object a, Object b) => !(a == b);
-    public static implicit operator bool(Object o) => Alive(o);
 
     public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-    public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) => Engine.DestroyNow(obj);
     public static void DontDestroyOnLoad(Object target) => Engine.KeepOnLoad(target);
 
     public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -53,10 +49,6 @@ public class Object
     public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, false, default, default, true);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         => (T)Engine.Instantiate(original, null, true, position, rotation, true);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        => (T)Engine.Instantiate(original, parent, true, position, rotation, true);
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object
-        => (T)Engine.Instantiate(original, parent, false, default, default, worldPositionStays);
 }
 
 public sealed class GameObject : Object
@@ -68,7 +60,6 @@ public sealed class GameObject : Object
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, null) { }
     public GameObject(string name, params Type[] components)
     {
@@ -86,14 +77,11 @@ public sealed class GameObject : Object
     public bool activeSelf => active;
     public bool activeInHierarchy => !destroyed && active && (tr.parentT == null || tr.parentT.gameObject.activeInHierarchy);
     public void SetActive(bool value) { if (active == value) return; active = value; Engine.Sync(this); }
-    public bool CompareTag(string t) => tag == t;
 
     public T AddComponent<T>() where T : Component => (T)Engine.Add(this, typeof(T));
     public Component AddComponent(Type t) => Engine.Add(this, t);
     public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
     public Component GetComponent(Type t) { foreach (var c in comps) if (t.IsInstanceOfType(c)) return c; return null; }
-    public Component GetComponent(string type) { foreach (var c in comps) if (c.GetType().Name == type) return c; return null; }
-    public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in comps) if (c is T t) l.Add(t); return l.ToArray(); }
     public T GetComponentInChildren<T>(bool includeInactive = false)
     {
         if (!includeInactive && !activeInHierarchy) return default;
@@ -114,21 +102,9 @@ public sealed class GameObject : Object
         return default;
     }
 
-    public void SendMessage(string methodName) => Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, false);
     public void SendMessage(string methodName, object value) => Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, false);
-    public void SendMessage(string methodName, SendMessageOptions options) => Engine.Send(this, methodName, null, false, options, false);
-    public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.Send(this, methodName, value, true, options, false);
-    public void BroadcastMessage(string methodName) => Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, true);
-    public void BroadcastMessage(string methodName, object value) => Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, true);
-    public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => Engine.Send(this, methodName, value, true, options, true);
 
     public static GameObject Find(string name) => Engine.FindGameObject(name);
-    public static GameObject FindWithTag(string tag) { foreach (var g in Engine.Live()) if (g.tag == tag && g.activeInHierarchy) return g; return null; }
-    public static GameObject[] FindGameObjectsWithTag(string tag)
-    {
-        var l = new List<GameObject>(); foreach (var g in Engine.Live()) if (g.tag == tag && g.activeInHierarchy) l.Add(g);
-        return l.ToArray();
-    }
 }
 
 public class Component : Object
@@ -140,16 +116,9 @@ public class Component : Object
     public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
     public bool CompareTag(string t) => go.tag == t;
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(Type t) => go.GetComponent(t);
-    public Component GetComponent(string type) => go.GetComponent(type);
-    public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-    public void SendMessage(string methodName) => go.SendMessage(methodName);
     public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-    public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-    public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
 }
 
 public class Behaviour : Component
@@ -161,7 +130,6 @@ public class Behaviour : Component
         set { if (_enabled == value) return; _enabled = value; if (this is MonoBehaviour mb) Engine.Wake(mb); else EnabledChanged(); }
     }
     internal virtual void EnabledChanged() { }
-    public bool isActiveAndEnabled => _enabled && go != null && go.activeInHierarchy;
 }
 
 public class MonoBehaviour : Behaviour
@@ -183,17 +151,11 @@ public class MonoBehaviour : Behaviour
     }
     // As in Unity, a name stops only the coroutines started by that name.
     public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == (object)this && c.byName && c.method == methodName) c.done = true; }
-    public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.owner == (object)this && c.root == routine) c.done = true; }
-    public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == (object)this) routine.done = true; }
-    public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
     public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.InvokeEntry { owner = this, name = methodName, due = Time.time + time, rate = -1 });
     public void InvokeRepeating(string methodName, float time, float repeatRate)
         => Engine.invokes.Add(new Engine.InvokeEntry { owner = this, name = methodName, due = Time.time + time, rate = repeatRate });
-    public void CancelInvoke() { foreach (var i in Engine.invokes) if (i.owner == (object)this) i.dead = true; }
     public void CancelInvoke(string methodName) { foreach (var i in Engine.invokes) if (i.owner == (object)this && i.name == methodName) i.dead = true; }
-    public bool IsInvoking() { foreach (var i in Engine.invokes) if (i.owner == (object)this && !i.dead) return true; return false; }
-    public bool IsInvoking(string methodName) { foreach (var i in Engine.invokes) if (i.owner == (object)this && !i.dead && i.name == methodName) return true; return false; }
 
     public static void print(object message) => Debug.Log(message);
 }
@@ -223,19 +185,15 @@ public class Transform : Component, IEnumerable
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 localEulerAngles { get => lr.eulerAngles; set => localRotation = Quaternion.Euler(value); }
     public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
 
     public Transform parent { get => parentT; set => SetParent(value, true); }
     public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
-    public int childCount => children.Count;
     public Transform GetChild(int index)
     {
         if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");
         return children[index];
     }
     public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
-    public void SetParent(Transform p) => SetParent(p, true);
     public void SetParent(Transform p, bool worldPositionStays)
     {
         if (p == (object)parentT) return;
@@ -273,10 +231,7 @@ public class Transform : Component, IEnumerable
         var v = Quaternion.Inverse(rotation) * (p - position); var s = lossyScale;
         return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
     }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-    public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
     public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
     public void LookAt(Vector3 worldPosition, Vector3 worldUp)
     {
@@ -289,13 +244,6 @@ public class Transform : Component, IEnumerable
         if (relativeTo == Space.Self) localRotation = lr * q; else rotation = q * rotation;
     }
     public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-    public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-    {
-        if (relativeTo == Space.Self) localRotation = lr * Quaternion.AngleAxis(angle, axis);
-        else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-    }
-    public void Translate(Vector3 t, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * t : t;
-    public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
 }
 
 public sealed class RectTransform : Transform

@@ -10,15 +10,12 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal abstract UnityEventBase CloneEvent();
-        public abstract void RemoveAllListeners();
     }
     // An exception in a listener is logged (as Unity's event system does) and ends that Invoke.
     public class UnityEvent : UnityEventBase
     {
         List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public override void RemoveAllListeners() => calls.Clear();
         public void Invoke()
         {
             try { foreach (var c in calls.ToArray()) c(); } catch (Exception e) { Engine.LogEx(e, null, "UnityEvent listener"); }
@@ -28,9 +25,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public override void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 a)
         {
             try { foreach (var c in calls.ToArray()) c(a); } catch (Exception e) { Engine.LogEx(e, null, "UnityEvent listener"); }
@@ -56,7 +50,6 @@ namespace UnityEngine.UI
     {
         string _text = "";
         public string text { get => _text; set => _text = value ?? ""; }
-        public int fontSize { get; set; } = 14;
     }
     public class Image : MaskableGraphic
     {
