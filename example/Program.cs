@@ -56,7 +56,7 @@ public static class Program {
 		Host.Touch (GameObject.Find ("RestrictedArea").GetComponent<RestrictedArea> ());
 		Step ("restricted area entered", "lives " + GameManager.gameManager.currentDamage);
 
-		UIManager.ui.levelEndPanel.GetComponent<LevelEnd> ().Home ();
+		UIManager.ui.GetComponent<LevelEnd> ().Home ();
 		Host.Wait (1.5f);
 		Step ("back in the main menu", MainMenu.menu.mainMenu.activeSelf + ", stars " + GameConstants.allStarsInTotal () + "/420");
 		return 0;

@@ -87,6 +87,7 @@ public static class Scenes {
 		unlocks.allCarSprites = new Sprite[CarCount];
 		Add<YoyoImageCache> ("YoyoImageCache", null).url = SettingsUrl;
 		Add<AdsCustom> ("AdsCustom", null);
+		Add<QueryPRoducts> ("QueryPRoducts", null);
 		Add<AudioManager> ("AudioManager", null).BGAudio = new[] { new AudioClip (), new AudioClip () };
 		Add<IT_Gesture> ("IT_Gesture", null);
 
@@ -130,21 +131,9 @@ public static class Scenes {
 		GameObject root = Obj (name, parent);
 		LevelSelection select = LevelSelectionPanel (root);
 		select.Chapters = chapter;
-		LevelSelectionAnim anim = root.AddComponent<LevelSelectionAnim> ();
-		flag (anim);
-		anim.IntroScreen = Obj ("Intro", root.transform);
-		anim.AlsoPlay_blackPatch = Obj ("AlsoPlayPatch", root.transform);
-		anim.LevelSelect_blackPatch = Obj ("LevelSelectPatch", root.transform);
-		anim.left = Btn ("Left", root.transform, anim.Leftbutton);
-		anim.right = Btn ("Right", root.transform, anim.RightBtn);
-		select.LevelSelectAnimReference = anim;
-		GameObject[] pages = new GameObject[2];
-		for (int p = 0; p < 2; p++) {
-			pages [p] = Obj ("Page " + p, select.LevelSelectPanel.transform, p == 0);
-			pages [p].AddComponent<Animator> ();
-			for (int n = firstLevel + 10 * p; n < firstLevel + 10 * (p + 1); n++) LevelButton (pages [p].transform, select, chapter, n);
-		}
-		select.panels = anim.panels = pages;
+		flag (select.LevelSelectAnimReference);
+		for (int p = 0; p < 2; p++)
+			for (int n = firstLevel + 10 * p; n < firstLevel + 10 * (p + 1); n++) LevelButton (select.panels [p].transform, select, chapter, n);
 		root.SetActive (false);
 		return root;
 	}
@@ -179,15 +168,22 @@ public static class Scenes {
 		}
 	}
 
-	// a LevelSelection with its settings, help and controls pages (the chapters' level selects and the in-level pause)
+	// a LevelSelection with its two pages, their LevelSelectionAnim, and its settings, help and controls pages (the
+	// chapters' level selects and the in-level pause)
 	public static LevelSelection LevelSelectionPanel (GameObject root) {
 		Transform t = root.transform;
 		LevelSelection s = root.AddComponent<LevelSelection> ();
+		LevelSelectionAnim anim = root.AddComponent<LevelSelectionAnim> ();
+		anim.IntroScreen = Obj ("Intro", t);
+		anim.AlsoPlay_blackPatch = Obj ("AlsoPlayPatch", t);
+		anim.LevelSelect_blackPatch = Obj ("LevelSelectPatch", t);
+		anim.left = Btn ("Left", t, anim.Leftbutton);
+		anim.right = Btn ("Right", t, anim.RightBtn);
+		s.LevelSelectAnimReference = anim;
 		s.nextButton = Btn ("Next", t, s.NextPanel).gameObject;
 		s.prevButton = Btn ("Prev", t, s.PrevPanel).gameObject;
 		s.nextButtonNew = Obj ("NextNew", t);
 		s.prevButtonNew = Obj ("PrevNew", t);
-		s.panels = new GameObject[0];
 		s.starsCount = Label ("Stars", t);
 		s.SoundButton = Btn ("Sound", t, s.SoundButtonFunction);
 		s.HelpButton = Btn ("Help", t, s.HelpScreenActive);
@@ -199,16 +195,24 @@ public static class Scenes {
 		s.SettingsOrange = Blank ("settings orange");
 		s.SettingsGreen = Blank ("settings green");
 		s.LevelSelectPanel = Obj ("Levels", t);
+		s.panels = anim.panels = new GameObject[2];
+		for (int p = 0; p < 2; p++) {
+			s.panels [p] = Obj ("Page " + p, s.LevelSelectPanel.transform, p == 0);
+			s.panels [p].AddComponent<Animator> ();
+		}
 		s.LevelSelectText = Obj ("LevelSelectText", t);
 		s.AlsoPlayText = Obj ("AlsoPlayText", t);
 		s.Tutorial = Obj ("Tutorial", t, false);
 		s.SettingsPage = Obj ("SettingsPage", t, false);
-		s.BackButton = Btn ("Back", t, s.SettingsScreenDeactive, false).gameObject;
+		// the one Back button, shown by Help and by Settings, closes both
+		s.BackButton = Btn ("Back", t, s.HelpScreenDeactive, false).gameObject;
+		s.BackButton.GetComponent<Button> ().onClick.AddListener (s.SettingsScreenDeactive);
 		s.ControlsPage = Obj ("Controls", s.SettingsPage.transform);
 		s.TutorialPage = Obj ("TutorialPage", s.SettingsPage.transform, false);
+		Btn ("TutorialTab", s.SettingsPage.transform, s.OpenTutorial);
+		Btn ("ControlsTab", s.SettingsPage.transform, s.OpenControls);
 		s.LHC = Btn ("LeftHandControls", s.SettingsPage.transform, s.SelectLHC);
 		s.RHC = Btn ("RightHandControls", s.SettingsPage.transform, s.SelectRHC);
-		s.LevelSelectAnimReference = root.GetComponent<LevelSelectionAnim> ();
 		return s;
 	}
 
@@ -216,8 +220,9 @@ public static class Scenes {
 		GameObject root = Obj ("ModeSelection", canvas);
 		ModeselectionScript modes = root.AddComponent<ModeselectionScript> ();
 		modes.pages = new[] { Obj ("Page 0", root.transform), Obj ("Page 1", root.transform, false) };
-		modes.leftButton = Btn ("Left", root.transform, null, false);
-		Btn ("Right", root.transform, modes.NextPage);
+		modes.leftButton = Btn ("Left", root.transform, modes.PrevPage, false);
+		// the Right button also shows the Left one, as MainMenu.Start does after NextPage
+		Btn ("Right", root.transform, () => { modes.NextPage (); modes.leftButton.gameObject.SetActive (true); });
 		Snap snap = root.AddComponent<Snap> ();
 		snap.scroller = Rect ("Scroller", root.transform, Vector2.zero);
 		snap.snapPoints = new float[] { 0, -800, -1600 };
@@ -440,9 +445,10 @@ public static class Scenes {
 		Btn ("Button", left.transform, left.StartBlinker);
 		Btn ("Button", right.transform, right.StartBlinker);
 
+		// the LevelEnd is on the HUD, active while the level plays; its panel shows as the level ends
+		LevelEnd levelEnd = hud.gameObject.AddComponent<LevelEnd> ();
+		hud.gameObject.AddComponent<ResetLevel> ();
 		GameObject end = Obj ("LevelEnd", hud);
-		LevelEnd levelEnd = end.AddComponent<LevelEnd> ();
-		end.AddComponent<ResetLevel> ();
 		ui.levelEndPanel = end;
 		levelEnd.winScreen = Obj ("Win", end.transform);
 		ui.stars = Objs ("Star", levelEnd.winScreen.transform, 3);
@@ -474,6 +480,7 @@ public static class Scenes {
 		GameObject pause = Obj ("Pause", hud, false);
 		LevelSelectionPanel (pause);
 		Btn ("Home", pause.transform, levelEnd.Home);
+		Btn ("Settings", hud, () => pause.SetActive (!pause.activeSelf)); // opens and closes the in-level settings
 	}
 
 	// each road rule, away from the parking lane (the host delivers its trigger messages)

@@ -169,6 +169,7 @@ public class GarageTests : World {
 		CarSelect g = Garage ();
 		PlayGameServices.SignInForTest ();
 		g.carPageButtons [6].onClick.Invoke ();
+		Assert.Equal ("$1.49", g.cost_cars_text [1].text); // the store's price for the Porsche
 		string product = buy == "combo" ? GameConstants.purchaseIds [4] : GameConstants.purchaseIds [2];
 		if (paid) IAP.MarkPaidForTest (product);
 		Hands.Press (g, "Buy " + buy);

@@ -143,7 +143,7 @@ public class LevelTests : World {
 		Assert.Equal (1, PlayerPrefs.GetInt ("Level21"));
 		Assert.True (UIManager.ui.levelEndPanel.activeSelf);
 		Assert.Equal (new[] { true, true, false }, UIManager.ui.stars.Select (s => s.activeSelf));
-		Assert.True (UIManager.ui.levelEndPanel.GetComponent<LevelEnd> ().winScreen.activeInHierarchy);
+		Assert.True (UIManager.ui.GetComponent<LevelEnd> ().winScreen.activeInHierarchy);
 	}
 
 	// 0-1 lives lost: 3 stars, 2-3: 2, 4-5: 1 ("Level"+n holds stars + 1); a better score stays
@@ -343,9 +343,13 @@ public class LevelTests : World {
 		GameManager gm = Play (21);
 		Assert.Equal (GameManager.allDrives.RIGHT_HAND, gm.currentDrive);
 		Assert.True (UIManager.ui.steeringWheel.anchoredPosition.x > 0 && UIManager.ui.pedals.anchoredPosition.x < 0);
-		GameObject pause = UIManager.ui.transform.Find ("Pause").gameObject;
-		pause.SetActive (true);
-		pause.GetComponent<LevelSelection> ().LHC.onClick.Invoke ();
+		Hands.Press (UIManager.ui, "Settings");
+		LevelSelection settings = UIManager.ui.transform.Find ("Pause").GetComponent<LevelSelection> ();
+		Assert.True (settings.gameObject.activeSelf);
+		EngineHost.Frame ();
+		settings.SettingsButton.onClick.Invoke ();
+		Assert.True (settings.SettingsPage.activeSelf);
+		settings.LHC.onClick.Invoke ();
 		Assert.Equal (GameManager.allDrives.LEFT_HAND, gm.currentDrive);
 		Assert.True (UIManager.ui.steeringWheel.anchoredPosition.x < 0 && UIManager.ui.pedals.anchoredPosition.x > 0);
 		Assert.Equal (1, PlayerPrefs.GetInt ("drive"));

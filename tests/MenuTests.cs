@@ -82,8 +82,8 @@ public class MenuTests : World {
 		Assert.Equal (opens, menu.drivingTest.activeSelf);
 		Assert.Equal (!opens, menu.mainMenu.activeSelf);
 		Assert.Equal (opens ? Sc.MODE_SELECT : Sc.MAIN_MENU, Constants.currentScene);
-		Assert.True (MoPub.Banners ["banner-ad-unit"]);
-		Assert.Contains ("destroyBanner banner-ad-unit", MoPub.Calls);
+		Assert.Equal (new[] { "destroyBanner banner-ad-unit", "createBanner banner-ad-unit BottomCenter" },
+			MoPub.Calls.Where (c => c.Contains ("Banner banner-ad-unit") && !c.StartsWith ("show")));
 	}
 
 	static GameObject[] Chapters (MainMenu m) { return new[] { m.drivingTest, m.basementParking, m.carTest, m.cityTest, m.rainLevel, m.snowLevel, m.roadSignsLevel }; }
@@ -92,7 +92,7 @@ public class MenuTests : World {
 	static ChapterStatus Card (MainMenu menu, string key) {
 		Hands.Press (menu.titleBar, "Chapters");
 		ChapterStatus card = menu.modeselctionscreen.GetComponentsInChildren<ChapterStatus> (true).First (c => c.playerprefs_name == key);
-		if (!card.gameObject.activeInHierarchy) ModeselectionScript.instance.NextPage ();
+		if (!card.gameObject.activeInHierarchy) Hands.Press (menu.modeselctionscreen, "Right");
 		Host.Wait (0.1f);
 		return card;
 	}
@@ -129,6 +129,11 @@ public class MenuTests : World {
 		Assert.True (card.toast.activeSelf);
 		Host.Wait (1.1f);
 		Assert.False (card.toast.activeSelf);
+		// Left turns back to the first page's cards and hides itself there
+		Hands.Press (menu.modeselctionscreen, "Left");
+		Assert.True (card.transform.parent.parent.Find ("Page 0/Card licence").gameObject.activeInHierarchy);
+		Assert.False (card.transform.parent.parent.Find ("Page 1").gameObject.activeSelf);
+		Assert.False (ModeselectionScript.instance.leftButton.gameObject.activeSelf);
 	}
 
 	static int Need (string key) {
@@ -499,13 +504,17 @@ public class MenuTests : World {
 		Assert.Equal (1, PlayerPrefs.GetInt ("Volume"));
 		s.HelpButton.onClick.Invoke ();
 		Assert.True (s.Tutorial.activeSelf);
+		s.BackButton.GetComponent<Button> ().onClick.Invoke ();
+		Assert.False (s.Tutorial.activeSelf);
+		Assert.Same (s.HelpOrange, s.HelpButton.image.sprite);
+		Assert.True (s.LevelSelectPanel.activeSelf);
 		s.SettingsButton.onClick.Invoke ();
 		Assert.True (s.SettingsPage.activeSelf);
 		Assert.False (s.LevelSelectPanel.activeSelf);
-		s.OpenTutorial ();
+		Hands.Press (s.SettingsPage, "TutorialTab");
 		Assert.True (s.TutorialPage.activeSelf);
 		Assert.False (s.ControlsPage.activeSelf);
-		s.OpenControls ();
+		Hands.Press (s.SettingsPage, "ControlsTab");
 		Assert.False (s.TutorialPage.activeSelf);
 		Assert.True (s.ControlsPage.activeSelf);
 		s.RHC.onClick.Invoke ();

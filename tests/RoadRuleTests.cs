@@ -102,7 +102,7 @@ public class RoadRuleTests : World {
 		Meet ("UTurn");
 		Assert.Equal (GameManager.AllGameStates.GAMELOSE, gm.currentGameState);
 		Host.Wait (0.1f);
-		LevelEnd end = UIManager.ui.levelEndPanel.GetComponent<LevelEnd> ();
+		LevelEnd end = UIManager.ui.GetComponent<LevelEnd> ();
 		Assert.True (end.loseScreen.activeInHierarchy);
 		Assert.False (end.winScreen.activeSelf || UIManager.ui.onScreenControls.activeSelf);
 		Assert.Equal (GameManager.AllGameStates.OTHER, gm.currentGameState);
@@ -126,6 +126,10 @@ public class RoadRuleTests : World {
 		Assert.False (UIManager.ui.revivePanel.activeSelf);
 		Assert.True (UIManager.ui.levelEndPanel.activeSelf);
 		Assert.Equal (GameManager.AllGameStates.OTHER, gm.currentGameState);
+		Transform screen = UIManager.ui.GetComponent<LevelEnd> ().loseScreen.transform;
+		Assert.True (screen.gameObject.activeInHierarchy);
+		Assert.Equal ("CRASHED!", screen.GetChild (0).GetComponent<Text> ().text);
+		Assert.Equal ("TOO MANY ACCIDENTS!", screen.GetChild (3).GetComponent<Text> ().text);
 	}
 
 	// the road-signs chapter asks to follow the rules when a broken rule lost it; any other loss crashed
@@ -136,7 +140,7 @@ public class RoadRuleTests : World {
 	public void J25_LoseScreen_Texts (int level, string rule, string title, string reason) {
 		Play (level);
 		Lose (rule);
-		Transform screen = UIManager.ui.levelEndPanel.GetComponent<LevelEnd> ().loseScreen.transform;
+		Transform screen = UIManager.ui.GetComponent<LevelEnd> ().loseScreen.transform;
 		Assert.Equal (title, screen.GetChild (0).GetComponent<Text> ().text);
 		Assert.Equal (reason, screen.GetChild (3).GetComponent<Text> ().text);
 	}

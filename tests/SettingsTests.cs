@@ -73,6 +73,12 @@ public class SettingsTests : World {
 		Assert.Equal ((string)result ["more_games"] ["one"] ["click_url"], YoyoImageCache.clickURL1);
 		Assert.Equal ((string)result ["ingame_promo"] ["campaign"], YoyoImageCache.campaign);
 		Assert.Equal ((string)result ["extras"] ["feedback_text"], GameConstants.feedbackstring);
+		// the level select's banner shows only as banner_on says (1 here, 0 when changed)
+		Host.Wait (3);
+		MainMenu.menu.TapToContinue ();
+		EngineHost.Frame ();
+		Assert.True (MainMenu.menu.drivingTest.activeSelf);
+		Assert.Equal (!changed, MoPub.Banners ["banner-ad-unit"]);
 	}
 
 	// no document, or one that is not JSON or has no result: the defaults stay

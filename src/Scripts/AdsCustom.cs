@@ -23,8 +23,9 @@ public class AdsCustom : MonoBehaviour {
 		mopubBannerCreated = true;
 	}
 
+	// the banner that the settings document switches (banner_on)
 	public void ShowBanner2 () {
-		MoPub.showBanner (GameConstants.constants.BannerID, mopubBannerCreated && !GameConstants.ComboPurchased);
+		MoPub.showBanner (GameConstants.constants.BannerID, mopubBannerCreated && !GameConstants.ComboPurchased && GameConstants.bannerOn);
 	}
 
 	public void HideAllBanners () {

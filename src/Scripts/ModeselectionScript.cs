@@ -21,6 +21,15 @@ public class ModeselectionScript : MonoBehaviour {
 		}
 	}
 
+	public void PrevPage () {
+		if (currentPage > 0) {
+			pages [currentPage].SetActive (false);
+			pages [--currentPage].SetActive (true);
+		}
+		if (currentPage == 0)
+			leftButton.gameObject.SetActive (false);
+	}
+
 	public void showLevelSelectPanel () {
 		LevelSelectPanel.SetActive (true);
 	}

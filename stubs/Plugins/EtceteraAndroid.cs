@@ -16,16 +16,14 @@ namespace Prime31
 
 		// Stand-in only.
 		public static readonly List<Alert> Alerts = new List<Alert>();
-		public static readonly List<string> PermissionRequests = new List<string>();
 		static readonly HashSet<string> granted = new HashSet<string>();
 
-		public static void GrantPermissionForTest(string permission) { granted.Add(permission); }
 		public static void PressAlertButtonForTest(string buttonText) { EtceteraAndroidManager.RaiseButtonClicked(buttonText); }
 		public static void CancelAlertForTest() { EtceteraAndroidManager.RaiseCancelled(); }
 
 		public static void ResetForTest()
 		{
-			Alerts.Clear(); PermissionRequests.Clear(); granted.Clear();
+			Alerts.Clear(); granted.Clear();
 			EtceteraAndroidManager.ResetForTest();
 		}
 
@@ -46,7 +44,7 @@ namespace Prime31
 		// Records the request; the stand-in user grants every permission asked for.
 		public static void requestPermissions(string[] permissions, int requestCode)
 		{
-			foreach (string p in permissions) { PermissionRequests.Add(p); granted.Add(p); }
+			foreach (string p in permissions) granted.Add(p);
 			Debug.Log("[Etcetera] requestPermissions " + string.Join(",", permissions) + " (granted)");
 		}
 	}

@@ -10,7 +10,6 @@ namespace Prime31
 		{
 			public string name;
 			public Dictionary<string, string> parameters; // a copy; empty when none were given
-			public bool timed;
 			public override string ToString()
 			{
 				var parts = new List<string>();
@@ -29,7 +28,7 @@ namespace Prime31
 
 		public static void logEvent(string eventName, Dictionary<string, string> parameters, bool isTimed = false)
 		{
-			var e = new Event { name = eventName, timed = isTimed,
+			var e = new Event { name = eventName,
 				parameters = parameters == null ? new Dictionary<string, string>() : new Dictionary<string, string>(parameters) };
 			Events.Add(e);
 			Debug.Log("[Flurry] " + e);

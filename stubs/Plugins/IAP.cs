@@ -1,5 +1,6 @@
-// Stand-in for the Prime31 combo IAP plug-in (Google Play billing): purchases answer unpaid and a restore reports
-// no product, unless a test has called MarkPaidForTest / MarkOwnedForTest. Completions run at once.
+// Stand-in for the Prime31 combo IAP plug-in (Google Play billing): the store's catalogue answers product requests;
+// purchases answer unpaid and a restore reports no product, unless a test has called MarkPaidForTest /
+// MarkOwnedForTest. Completions run at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,17 +9,20 @@ namespace Prime31
 {
 	public class IAPProduct
 	{
-		public string productId, title, price, description, currencySymbol, currencyCode;
-		public override string ToString() { return productId + " " + price; }
+		public string productId, price;
 	}
 
 	public static class IAP
 	{
-		// Stand-in only: what was asked of the store, and what the store knows.
-		public static string PublicKey;
+		// Stand-in only: the store's catalogue (sku -> price), what was asked of the store, and what it knows.
+		static readonly Dictionary<string, string> catalogue = new Dictionary<string, string>
+		{
+			{ "com.ralnovan.hsdt.beetle", "$0.99" }, { "com.ralnovan.hsdt.pinklambo", "$2.49" },
+			{ "com.ralnovan.hsdt.porsche", "$1.49" }, { "com.ralnovan.hsdt.pickup", "$1.49" },
+			{ "com.ralnovan.hsdt.combo", "$3.99" }, { "com.ralnovan.hsdt.cadillac", "$2.49" },
+			{ "com.ralnovan.hsdt.mercedes", "$2.99" },
+		};
 		public static readonly List<string> PurchaseAttempts = new List<string>();
-		public static int RestoreCalls;
-		public static readonly Dictionary<string, string> Prices = new Dictionary<string, string>(); // sku -> price text
 		static readonly HashSet<string> paid = new HashSet<string>();
 		static readonly HashSet<string> owned = new HashSet<string>();
 
@@ -26,30 +30,23 @@ namespace Prime31
 		public static void MarkPaidForTest(string productId) { paid.Add(productId); }
 		// restoreCompletedTransactions reports productId.
 		public static void MarkOwnedForTest(string productId) { owned.Add(productId); }
-		public static bool IsOwned(string productId) { return owned.Contains(productId); }
 
 		public static void ResetForTest()
 		{
-			PublicKey = null; PurchaseAttempts.Clear(); RestoreCalls = 0; Prices.Clear(); paid.Clear(); owned.Clear();
+			PurchaseAttempts.Clear(); paid.Clear(); owned.Clear();
 		}
 
-		public static void init(string androidPublicKey)
-		{
-			PublicKey = androidPublicKey;
-			Debug.Log("[IAP] init");
-		}
-
-		// Answers one product per Android SKU, priced from Prices (default "$0.99").
+		// Answers the catalogue's product for each Android SKU that it lists; an unknown SKU is left out.
 		public static void requestProductData(string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
 		{
 			var list = new List<IAPProduct>();
-			foreach (string sku in androidSkus ?? new string[0])
+			foreach (string sku in androidSkus)
 			{
 				string price;
-				if (!Prices.TryGetValue(sku, out price)) price = "$0.99";
-				list.Add(new IAPProduct { productId = sku, title = sku, description = sku, price = price, currencySymbol = "$", currencyCode = "USD" });
+				if (catalogue.TryGetValue(sku, out price)) list.Add(new IAPProduct { productId = sku, price = price });
 			}
-			if (completionHandler != null) completionHandler(list);
+			Debug.Log("[IAP] requestProductData: " + list.Count + " product(s)");
+			completionHandler(list);
 		}
 
 		public static void purchaseNonconsumableProduct(string productId, Action<bool, string> completionHandler)
@@ -64,7 +61,6 @@ namespace Prime31
 
 		public static void restoreCompletedTransactions(Action<string> completionHandler)
 		{
-			RestoreCalls++;
 			Debug.Log("[IAP] restore: " + owned.Count + " product(s)");
 			foreach (string id in new List<string>(owned))
 				if (completionHandler != null) completionHandler(id);

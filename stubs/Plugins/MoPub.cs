@@ -6,16 +6,13 @@ using UnityEngine;
 
 public class MoPub
 {
-	// Stand-in only: every call in order ("createBanner id BottomCenter", "showBanner id False", ...) and current state.
+	// Stand-in only: every call in order ("createBanner id BottomCenter", "showBanner id False", ...) and live banners.
 	public static readonly List<string> Calls = new List<string>();
 	public static readonly Dictionary<string, bool> Banners = new Dictionary<string, bool>(); // live banner -> visible
-	public static readonly Dictionary<string, string> BannerPositions = new Dictionary<string, string>();
-	public static readonly HashSet<string> LoadedInterstitials = new HashSet<string>();
-	public static readonly List<string> ShownInterstitials = new List<string>();
 
 	public static void ResetForTest()
 	{
-		Calls.Clear(); Banners.Clear(); BannerPositions.Clear(); LoadedInterstitials.Clear(); ShownInterstitials.Clear();
+		Calls.Clear(); Banners.Clear();
 		MoPubManager.ResetForTest();
 	}
 
@@ -25,8 +22,6 @@ public class MoPub
 	{
 		Record("createBanner " + adUnitId + " " + position);
 		Banners[adUnitId] = true;
-		BannerPositions[adUnitId] = position == null ? null : position.ToString();
-		MoPubManager.AdLoaded(50f);
 	}
 
 	public static void showBanner(string adUnitId, bool shouldShow)
@@ -41,53 +36,27 @@ public class MoPub
 	{
 		Record("destroyBanner " + adUnitId);
 		Banners.Remove(adUnitId);
-		BannerPositions.Remove(adUnitId);
 	}
 
-	// Loads at once when online, fails offline.
+	// Loads at once when online; offline none loads.
 	public static void requestInterstitialAd(string adUnitId, string keywords = "")
 	{
 		Record("requestInterstitialAd " + adUnitId);
-		if (Application.internetReachability == NetworkReachability.NotReachable)
-		{
-			MoPubManager.Interstitial("failed", adUnitId);
-			return;
-		}
-		LoadedInterstitials.Add(adUnitId);
-		MoPubManager.Interstitial("loaded", adUnitId);
+		if (Application.internetReachability != NetworkReachability.NotReachable) MoPubManager.InterstitialLoaded(adUnitId);
 	}
 
-	// Shows a loaded interstitial (which the stand-in user closes at once); does nothing if none is loaded.
+	// The stand-in user closes the interstitial at once.
 	public static void showInterstitialAd(string adUnitId)
 	{
 		Record("showInterstitialAd " + adUnitId);
-		if (!LoadedInterstitials.Remove(adUnitId)) return;
-		ShownInterstitials.Add(adUnitId);
-		MoPubManager.Interstitial("shown", adUnitId);
-		MoPubManager.Interstitial("dismissed", adUnitId);
 	}
 }
 
 public static class MoPubManager
 {
-	public static event Action<float> onAdLoadedEvent;
 	public static event Action<string> onInterstitialLoadedEvent;
-	public static event Action<string> onInterstitialFailedEvent;
-	public static event Action<string> onInterstitialShownEvent;
-	public static event Action<string> onInterstitialDismissedEvent;
 
-	internal static void AdLoaded(float height) { if (onAdLoadedEvent != null) onAdLoadedEvent(height); }
+	internal static void InterstitialLoaded(string adUnitId) { if (onInterstitialLoadedEvent != null) onInterstitialLoadedEvent(adUnitId); }
 
-	internal static void Interstitial(string what, string adUnitId)
-	{
-		Action<string> h = what == "loaded" ? onInterstitialLoadedEvent : what == "failed" ? onInterstitialFailedEvent
-			: what == "shown" ? onInterstitialShownEvent : onInterstitialDismissedEvent;
-		if (h != null) h(adUnitId);
-	}
-
-	internal static void ResetForTest()
-	{
-		onAdLoadedEvent = null; onInterstitialLoadedEvent = null; onInterstitialFailedEvent = null;
-		onInterstitialShownEvent = null; onInterstitialDismissedEvent = null;
-	}
+	internal static void ResetForTest() { onInterstitialLoadedEvent = null; }
 }
