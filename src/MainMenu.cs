@@ -493,6 +493,7 @@ public class MainMenu : MonoBehaviour {
                 GameConstants.themeNumber = 100;
                 break;
             case "levels":
+                carSelect.enabled = false;
                 if (GameConstants.themeNumber == 0)
                 {
                     menu.levelSelect.SetActive(true);

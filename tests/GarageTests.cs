@@ -78,6 +78,8 @@ public class GarageTests : World {
 	[InlineData ("Select", "roadsigns", 0, "RoadSignsLevels")]
 	[InlineData ("Select", "free", 0, "ModeSelection/FreeDrive")]
 	[InlineData ("Select", "levels", 5, "SnowLevels")]
+	[InlineData ("Select", "levels", 6, "RoadSignsLevels")]
+	[InlineData ("Back", "levels", 5, "SnowLevels")]
 	[InlineData ("Back", "basement", 0, "BasementLevels")]
 	[InlineData ("Back", "free", 0, "ModeSelection/FreeDrive")]
 	public void J16_GarageExit_ReturnsToTheScreenItCameFrom (string button, string from, int theme, string screen) {

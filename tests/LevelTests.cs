@@ -84,6 +84,23 @@ public class LevelTests : World {
 		Assert.True (cam.stopCameraUpdate);
 	}
 
+	// leaving the obstacle before the duck has settled: the camera rises back at once, the duck's lerps stopped
+	[Fact]
+	public void J21_Camera_LeavingAnObstacleMidDuckRisesBack () {
+		Play (21);
+		CarCameras cam = Find<CarCameras> ("Main Camera");
+		Collider obstacle = Thing ("Obstacle");
+		cam.SendMessage ("OnTriggerEnter", obstacle);
+		Host.Wait (0.1f);
+		cam.SendMessage ("OnTriggerExit", obstacle);
+		float height = cam.height;
+		Host.Wait (0.1f);
+		Assert.True (cam.height > height);
+		Host.Wait (1);
+		Assert.Equal (13.33f, cam.distance);
+		Assert.InRange (cam.height, 6.5f, 6.7f);
+	}
+
 	static Collider Thing (string tag) {
 		GameObject go = new GameObject (tag);
 		go.tag = tag;
@@ -176,6 +193,33 @@ public class LevelTests : World {
 		Play (n);
 		ParkAll ();
 		Assert.Equal (4, PlayerPrefs.GetInt ("Level" + n));
+	}
+
+	// the bus chapter's last level (nextLevelName 0) saves its stars under level 20
+	[Fact]
+	public void J23_Stars_BusChaptersLastLevelSavedUnderLevel20 () {
+		Play (20);
+		GameConstants.constants.currentMode = GameConstants.Modes.Best_Bus;
+		ParkAll ();
+		Assert.Equal (4, PlayerPrefs.GetInt ("Level20"));
+		Assert.Equal (0, PlayerPrefs.GetInt ("Level10"));
+	}
+
+	// a win that reaches the rain or the snow chapter's stars (thresholds as the settings document sets them)
+	// opens that chapter's first level
+	[Theory]
+	[InlineData ("unlockRain", 81)]
+	[InlineData ("unlockSnow", 101)]
+	public void J23_Win_OpensRainOrSnowAtItsStars (string key, int firstLevel) {
+		PlayerPrefs.SetInt ("unlockbase", 1);
+		PlayerPrefs.SetInt ("unlockCarTest", 1);
+		Play (61);
+		GameConstants.revive_5_stars = key == "unlockRain" ? 3 : 100;
+		GameConstants.revive_4_stars = 3;
+		ParkAll ();
+		Assert.Equal (1, PlayerPrefs.GetInt (key));
+		Assert.Equal (1, PlayerPrefs.GetInt ("Level" + firstLevel));
+		Assert.Equal (0, PlayerPrefs.GetInt ("Level41"));
 	}
 
 	[Fact]
@@ -280,9 +324,27 @@ public class LevelTests : World {
 		float z = ai.transform.position.z;
 		Host.Wait (0.5f);
 		Assert.Equal (z, ai.transform.position.z);
+		// a waiting car held upright keeps its heading
+		ai.GetComponent<SWS.AiBehave> ().fixedRotation = true;
+		ai.transform.localRotation = Quaternion.Euler (0, 90, 10);
+		EngineHost.Frame ();
+		Assert.Equal (90, ai.transform.localEulerAngles.y, 2);
+		Assert.Equal (0, ai.transform.localEulerAngles.z, 2);
 		Host.Touch (ai, "OnTriggerExit");
 		Host.Wait (1.5f);
 		Assert.True (ai.transform.position.z > z);
+	}
+
+	// the tick mark, hidden until it is asked for, shows for 2 s
+	[Fact]
+	public void J29_TickMark_ShowsFromHiddenForTwoSeconds () {
+		Play (21);
+		TickmarkScript tick = Find<TickmarkScript> ("Tickmark");
+		tick.gameObject.SetActive (false);
+		tick.showTickMark ();
+		Assert.True (tick.gameObject.activeSelf);
+		Host.Wait (2.1f);
+		Assert.False (tick.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -297,8 +359,10 @@ public class LevelTests : World {
 	[Fact]
 	public void J30_SeamlessCity_SwapsCityAndRoadSignsAndCarriesTheCarThroughTheTunnel () {
 		ModeselectionScript modes = Launch ().modeselctionscreen.GetComponent<ModeselectionScript> ();
+		Hands.Stars (GameConstants.revive_6_stars);
 		modes.gameObject.SetActive (true);
-		modes.showLevelSelectPanel ();
+		Hands.Press (modes, "Right");
+		Hands.Press (modes, "Page 1/Card unlockFree/Open");
 		Find<FreeMode> ("Free day").GetComponentInChildren<Button> ().onClick.Invoke ();
 		AwaitLevel ("free");
 		Assert.Equal ("cityday,free,HS_TunnelPart", string.Join (",", EngineHost.LoadedScenes));

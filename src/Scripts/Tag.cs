@@ -17,7 +17,7 @@ public class Tag : MonoBehaviour {
 		cam.target=transform;
 		StartCoroutine(LerpHeight(cam.height,10));
 		float speed=1.0f;
-		while (Mathf.Abs(transform.position.magnitude - to.position.magnitude)>=.25f) {
+		while (Vector3.Distance(transform.position, to.position)>=.25f) {
 			
 			transform.position= Vector3.Lerp(transform.position,to.position,speed*Time.deltaTime);
 			transform.rotation= Quaternion.Lerp(transform.rotation,to.rotation,speed*Time.deltaTime);

@@ -10,7 +10,7 @@ public class WrongSide : MonoBehaviour {
 			if(!isMsgShowed){
 				UIManager.ui.HideNotificationPanel ();
 				Debug.Log("local angle of the vehicle"+obj.transform.rotation.y);
-				if(obj.transform.rotation.y < 0f)
+				if(obj.transform.eulerAngles.y > 180f)
 				{
 					Debug.Log("right side");
 				}

@@ -151,6 +151,7 @@ public class MonoBehaviour : Behaviour
     }
     // As in Unity, a name stops only the coroutines started by that name.
     public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == (object)this && c.byName && c.method == methodName) c.done = true; }
+    public void StopCoroutine(Coroutine routine) { if (routine == null) Debug.LogError("routine is null"); else routine.done = true; }
 
     public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.InvokeEntry { owner = this, name = methodName, due = Time.time + time, rate = -1 });
     public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -19,7 +19,7 @@ public class AiBehave : MonoBehaviour {
 	{
 		if(fixedRotation)
 		{
-			transform.localRotation = Quaternion.Euler(new Vector3(transform.localRotation.x,transform.localRotation.y,0));
+			transform.localRotation = Quaternion.Euler(new Vector3(transform.localEulerAngles.x,transform.localEulerAngles.y,0));
 		}
 	}
 	

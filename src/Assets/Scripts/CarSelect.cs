@@ -164,7 +164,7 @@ public class CarSelect : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.P))
 			print(counter);
 
-		if (Input.GetKeyDown (KeyCode.T)) {
+		if (Application.platform == RuntimePlatform.OSXEditor && Input.GetKeyDown (KeyCode.T)) {
 			PlayerPrefs.DeleteAll();
 			Application.LoadLevel (Application.loadedLevel);
 		}
@@ -409,6 +409,9 @@ public class CarSelect : MonoBehaviour {
 					GameConstants.constants.currentScene = GameConstants.Scenes.LEVEL_SELECT;
 				} else if(GameConstants.themeNumber == 5){
 					MainMenu.menu.snowLevel.SetActive (true);
+					GameConstants.constants.currentScene = GameConstants.Scenes.LEVEL_SELECT;
+				} else if(GameConstants.themeNumber == 6){
+					MainMenu.menu.roadSignsLevel.SetActive (true);
 					GameConstants.constants.currentScene = GameConstants.Scenes.LEVEL_SELECT;
 				}
 
@@ -842,6 +845,7 @@ public class CarSelect : MonoBehaviour {
 		currentCar = Instantiate (cars [counter], carOrigin.position, carOrigin.rotation)as GameObject;
 		
 		currentCar.SetActive (true);
+		ScaleCar ();
 
 		if (currentCar.GetComponent<Cars> ().carUnlockCost == 0 || currentCar.GetComponent<Cars> ().isCarUnlocked) {
 			carUnlockButton.SetActive (false);

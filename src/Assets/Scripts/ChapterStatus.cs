@@ -145,7 +145,7 @@ public class ChapterStatus : MonoBehaviour {
 	{
 		if(PlayerPrefs.GetInt(playerprefs_name) != 1)
 		{
-			if(!endcoroutine)
+			if(!endcoroutine && playerprefs_name!="unlockFree")
 			{
 			StartCoroutine(showtoast(1));
 			}

@@ -51,7 +51,7 @@ public class Snap : MonoBehaviour
 
 			}
 		}
-		toSnapPoint = snapPoints [index];
+		if (index != -1) toSnapPoint = snapPoints [index];
 		if (!Input.GetMouseButton (0) && index != -1) {
 			scroller.anchoredPosition = Vector2.Lerp (scroller.anchoredPosition,
 				new Vector2 (snapPoints [index], scroller.anchoredPosition.y), snapSpeed * Time.deltaTime);

@@ -75,9 +75,8 @@ public class CarAndLevelUnlockManager : MonoBehaviour {
 						subHeader = "ROAD SIGNS";
 						GameConstants.constants.ShowNotification (GameConstants.newChapterAvailabel);
 						PlayerPrefs.SetInt ("levelAlreadyUnlocked7", 1);
-				} else {
+				}
 				PlayerPrefs.Save ();
-		}
 				
 	}
 	

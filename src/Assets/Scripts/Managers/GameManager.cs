@@ -1160,7 +1160,7 @@ public class GameManager : MonoBehaviour
                     {
                         if (nextLevelName == 0)
                         {
-                            PlayerPrefs.SetInt("Level10", stars1);
+                            PlayerPrefs.SetInt("Level20", stars1);
                         }
                         else
                             if (PlayerPrefs.GetInt("Level" + (nextLevelName - 1)) < stars1)
@@ -1908,39 +1908,39 @@ public class GameManager : MonoBehaviour
                 {
                     return "0 - 30";
                 }
-                else if(Time.timeSinceLevelLoad >=31 && Time.timeSinceLevelLoad <= 60)
+                else if(Time.timeSinceLevelLoad >30 && Time.timeSinceLevelLoad <= 60)
                 {
                     return "31 - 60";
                 }
-                else if(Time.timeSinceLevelLoad >=61 && Time.timeSinceLevelLoad <= 90)
+                else if(Time.timeSinceLevelLoad >60 && Time.timeSinceLevelLoad <= 90)
                 {
                     return "61 - 90";
                 }
-                else if(Time.timeSinceLevelLoad >=91 && Time.timeSinceLevelLoad <= 120)
+                else if(Time.timeSinceLevelLoad >90 && Time.timeSinceLevelLoad <= 120)
                 {
                     return "91 - 120";
                 }
-                else if(Time.timeSinceLevelLoad >=121 && Time.timeSinceLevelLoad <= 150)
+                else if(Time.timeSinceLevelLoad >120 && Time.timeSinceLevelLoad <= 150)
                 {
                     return "121 - 150";
                 }
-                else if(Time.timeSinceLevelLoad >=151 && Time.timeSinceLevelLoad <= 180)
+                else if(Time.timeSinceLevelLoad >150 && Time.timeSinceLevelLoad <= 180)
                 {
                     return "151 - 180";
                 }
-                else if(Time.timeSinceLevelLoad >=181 && Time.timeSinceLevelLoad <= 210)
+                else if(Time.timeSinceLevelLoad >180 && Time.timeSinceLevelLoad <= 210)
                 {
                     return "181 - 210";
                 }
-                else if(Time.timeSinceLevelLoad >=211 && Time.timeSinceLevelLoad <= 240)
+                else if(Time.timeSinceLevelLoad >210 && Time.timeSinceLevelLoad <= 240)
                 {
                     return "211 - 240";
                 }
-                else if(Time.timeSinceLevelLoad >=241 && Time.timeSinceLevelLoad <= 270)
+                else if(Time.timeSinceLevelLoad >240 && Time.timeSinceLevelLoad <= 270)
                 {
                     return "241 - 270";
                 }
-                else if(Time.timeSinceLevelLoad >=270 && Time.timeSinceLevelLoad <= 300)
+                else if(Time.timeSinceLevelLoad >270 && Time.timeSinceLevelLoad <= 300)
                 {
                     return "270 - 300";
                 }
@@ -2143,7 +2143,7 @@ public class GameManager : MonoBehaviour
             param.Add("Properties", sessioncount.ToString() + "," + GameConstants.constants._gamePlayCount.ToString());
             FlurryHelper.LogEvent("CR - Stars Achievedd", param);
             PlayerPrefs.SetInt("unlockRain", 1);
-            PlayerPrefs.SetInt("Level41", 1);
+            PlayerPrefs.SetInt("Level81", 1);
         }
         else if (GameConstants.totalStars >= GameConstants.revive_4_stars && !PlayerPrefs.HasKey("unlockSnow"))
         {
@@ -2152,7 +2152,7 @@ public class GameManager : MonoBehaviour
             param.Add("Properties", sessioncount.ToString() + "," + GameConstants.constants._gamePlayCount.ToString());
             FlurryHelper.LogEvent("CS - Stars Achievedd", param);
             PlayerPrefs.SetInt("unlockSnow", 1);
-            PlayerPrefs.SetInt("Level41", 1);
+            PlayerPrefs.SetInt("Level101", 1);
         }
         else if (GameConstants.totalStars >= GameConstants.revive_7_stars && !PlayerPrefs.HasKey("unlockroadsigns"))
         {

@@ -36,6 +36,7 @@ public class LoadingScene : MonoBehaviour
 
     void OnApplicationPause(bool pauseStatus)
     {
-        Destroy(gameObject);
+        if (pauseStatus)
+            Destroy(gameObject);
     }
 }

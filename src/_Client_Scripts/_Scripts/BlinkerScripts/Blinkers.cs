@@ -31,7 +31,7 @@ public class Blinkers : MonoBehaviour {
             myChild.SetActive(true);
             otherBlinker.StopBlinker();
             otherBlinker.blinkerOn = false;
-            blinkerOn = false;
+            blinkerOn = true;
             FlurryHelper.LogEvent("Blinkers");
            
             if (myType == BlinkerType.Right)
@@ -46,7 +46,7 @@ public class Blinkers : MonoBehaviour {
         else
         {
             myChild.SetActive(false);
-            blinkerOn = true;
+            blinkerOn = false;
             if (myType == BlinkerType.Right)
             {
                 myCar.StartRightBlinker(false);

@@ -47,9 +47,9 @@ public class OneWay : MonoBehaviour {
 		if(col.gameObject.tag == "Car" && !isTriggered && !isTrigger)
 		{
 			UIManager.ui.HideNotificationPanel();
-			GameManager.gameManager.ignoredRule = true;
 			if(GameManager.gameManager == null)
 				return;
+			GameManager.gameManager.ignoredRule = true;
 			GameManager.gameManager.currentDamage--;
 			GameConstants.signaldemage++;
 			GameManager.gameManager.isReviveOn = true;
