@@ -118,13 +118,15 @@ public class MenuTests : World {
 
 	[Theory]
 	[InlineData ("unlockbase")] [InlineData ("unlockCarTest")] [InlineData ("unlockCity")]
-	[InlineData ("unlockRain")] [InlineData ("unlockSnow")] [InlineData ("unlockroadsigns")]
+	[InlineData ("unlockRain")] [InlineData ("unlockSnow")] [InlineData ("unlockroadsigns")] [InlineData ("unlockFree")]
 	public void J3_LockedChapter_StaysShutAndToasts (string key) {
 		MainMenu menu = Launch ();
+		Hands.Stars (Need (key) - 1);
 		ChapterStatus card = Card (menu, key);
 		Hands.Press (card, "Open");
 		Assert.True (menu.modeselctionscreen.activeSelf);
 		Assert.All (Chapters (menu), c => Assert.False (c.activeSelf));
+		Assert.False (ModeselectionScript.instance.LevelSelectPanel.activeSelf);
 		Assert.Equal (Sc.MAIN_MENU, Constants.currentScene);
 		Assert.True (card.toast.activeSelf);
 		Host.Wait (1.1f);
@@ -143,6 +145,7 @@ public class MenuTests : World {
 		case "unlockCity": return GameConstants.revive_3_stars;
 		case "unlockSnow": return GameConstants.revive_4_stars;
 		case "unlockRain": return GameConstants.revive_5_stars;
+		case "unlockFree": return GameConstants.revive_6_stars;
 		default: return GameConstants.revive_7_stars;
 		}
 	}

@@ -145,7 +145,7 @@ public class ChapterStatus : MonoBehaviour {
 	{
 		if(PlayerPrefs.GetInt(playerprefs_name) != 1)
 		{
-			if(!endcoroutine && playerprefs_name!="unlockFree")
+			if(!endcoroutine)
 			{
 			StartCoroutine(showtoast(1));
 			}
