@@ -14,7 +14,7 @@ public class GarageTests : World {
 	}
 
 	[Fact]
-	public void J15_Browse_ShowsTheNextCarWithItsDotPaintAndLock () {
+	public void Browse_ShowsTheNextCarWithItsDotPaintAndLock () {
 		CarSelect g = Garage ();
 		Hands.Press (g, "Right");
 		Host.Wait (0.1f);
@@ -35,7 +35,7 @@ public class GarageTests : World {
 	[InlineData (0, false, true)]
 	[InlineData (9, true, true)]
 	[InlineData (10, true, false)]
-	public void J15_EndsOfTheList_DisableTheirArrow (int car, bool left, bool right) {
+	public void EndsOfTheList_DisableTheirArrow (int car, bool left, bool right) {
 		CarSelect g = Garage ();
 		g.carPageButtons [car].onClick.Invoke ();
 		Host.Wait (0.1f);
@@ -51,7 +51,7 @@ public class GarageTests : World {
 	}
 
 	[Fact]
-	public void J16_Select_SavesTheCarAndReturnsToTheChapters () {
+	public void Select_SavesTheCarAndReturnsToTheChapters () {
 		CarSelect g = Garage ();
 		MainMenu menu = MainMenu.menu;
 		Assert.True (menu.carSelect.enabled);
@@ -82,7 +82,7 @@ public class GarageTests : World {
 	[InlineData ("Back", "levels", 5, "SnowLevels")]
 	[InlineData ("Back", "basement", 0, "BasementLevels")]
 	[InlineData ("Back", "free", 0, "ModeSelection/FreeDrive")]
-	public void J16_GarageExit_ReturnsToTheScreenItCameFrom (string button, string from, int theme, string screen) {
+	public void GarageExit_ReturnsToTheScreenItCameFrom (string button, string from, int theme, string screen) {
 		MainMenu menu = Launch ();
 		GameConstants.themeNumber = theme;
 		menu.Garage (from);
@@ -94,7 +94,7 @@ public class GarageTests : World {
 	}
 
 	[Fact]
-	public void J17_Paint_RecoloursTheShownCar () {
+	public void Paint_RecoloursTheShownCar () {
 		CarSelect g = Garage ();
 		Cars car = g.currentCar.GetComponent<Cars> ();
 		Hands.Press (g.colorPanels [0], "Paint 1/Button");
@@ -113,7 +113,7 @@ public class GarageTests : World {
 	[InlineData (5, 0)] [InlineData (5, -1)] [InlineData (6, 0)] [InlineData (6, -1)]
 	[InlineData (7, 0)] [InlineData (7, -1)] [InlineData (8, 0)] [InlineData (8, -1)]
 	[InlineData (9, 0)] [InlineData (9, -1)] [InlineData (10, 0)] [InlineData (10, -1)]
-	public void J18_Car_UnlocksAtItsStarsAndNotBelow (int car, int more) {
+	public void Car_UnlocksAtItsStarsAndNotBelow (int car, int more) {
 		MainMenu menu = Launch ();
 		int need = (int)typeof (GameConstants).GetField ("unlock_car_" + (car + 1)).GetValue (null);
 		Hands.Stars (need + more);
@@ -133,7 +133,7 @@ public class GarageTests : World {
 	[InlineData ("car9", "cadillac")]
 	[InlineData ("car10", "merc")]
 	[InlineData ("combo", "combo")]
-	public void J18_StoreButtons_HideWhatIsOwned (string owned, string hidden) {
+	public void StoreButtons_HideWhatIsOwned (string owned, string hidden) {
 		MainMenu menu = Launch ();
 		PlayerPrefs.SetInt (owned, 1);
 		GameConstants.ComboPurchased = owned == "combo";
@@ -144,7 +144,7 @@ public class GarageTests : World {
 	}
 
 	[Fact]
-	public void J18_Notifications_ShowANewChapterAndANewCarOnce () {
+	public void Notifications_ShowANewChapterAndANewCarOnce () {
 		Play (1, false);
 		Hands.Stars (GameConstants.revive_1_stars);
 		CarAndLevelUnlockManager.instance.CheckIfLevelIsAlreadyUnlocked ();
@@ -167,7 +167,7 @@ public class GarageTests : World {
 	[InlineData ("porsche", true)]
 	[InlineData ("combo", false)]
 	[InlineData ("combo", true)]
-	public void J19_Buy_UnlocksOnlyWhenPaid (string buy, bool paid) {
+	public void Buy_UnlocksOnlyWhenPaid (string buy, bool paid) {
 		CarSelect g = Garage ();
 		PlayGameServices.SignInForTest ();
 		g.carPageButtons [6].onClick.Invoke ();
@@ -183,7 +183,7 @@ public class GarageTests : World {
 	[Theory]
 	[InlineData (false, true)]
 	[InlineData (true, false)]
-	public void J19_Buy_SignedOutAlertsAndOfflineDoesNothing (bool signedIn, bool online) {
+	public void Buy_SignedOutAlertsAndOfflineDoesNothing (bool signedIn, bool online) {
 		CarSelect g = Garage ();
 		PlayGameServices.SignInForTest (signedIn);
 		if (!online) Application.internetReachability = NetworkReachability.NotReachable;
@@ -202,7 +202,7 @@ public class GarageTests : World {
 	[InlineData (4, -1)]
 	[InlineData (5, 9)]
 	[InlineData (6, 10)]
-	public void J19_RestorePurchases_RestoresWhatTheStoreReportsOwned (int product, int car) {
+	public void RestorePurchases_RestoresWhatTheStoreReportsOwned (int product, int car) {
 		CarSelect g = Garage ();
 		IAP.MarkOwnedForTest (GameConstants.purchaseIds [product]);
 		Hands.Press (g, "Restore");
@@ -212,7 +212,7 @@ public class GarageTests : World {
 	}
 
 	[Fact]
-	public void J19_Lamborghini_OpensTheStorePageAndUnlocks () {
+	public void Lamborghini_OpensTheStorePageAndUnlocks () {
 		CarSelect g = Garage ();
 		PlayGameServices.SignInForTest ();
 		g.carPageButtons [4].onClick.Invoke ();

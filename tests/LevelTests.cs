@@ -23,7 +23,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J20_LevelStart_TakesTheGarageCarWithLivesArrowCompassAndChapterName () {
+	public void LevelStart_TakesTheGarageCarWithLivesArrowCompassAndChapterName () {
 		PlayerPrefs.SetInt ("Car", 3);
 		GameManager gm = Play (62, false);
 		GameObject[] cars = Object.FindObjectOfType<AllCarsContainer> ().allCars;
@@ -41,7 +41,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J21_Driving_PedalsAndWheelMoveTheCarTheSpeedShowsAndTheCameraFollows () {
+	public void Driving_PedalsAndWheelMoveTheCarTheSpeedShowsAndTheCameraFollows () {
 		GameManager gm = Play (21);
 		Transform car = gm.myCar.transform;
 		UIManager.ui.Accelerator (1);
@@ -60,7 +60,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J21_Blinkers_ToggleOneSideAtATime () {
+	public void Blinkers_ToggleOneSideAtATime () {
 		VehicleControl car = Play (21).myCar;
 		Blinkers left = Find<Blinkers> ("LeftBlinker"), right = Find<Blinkers> ("RightBlinker");
 		left.GetComponentInChildren<Button> ().onClick.Invoke ();
@@ -73,7 +73,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J21_Camera_DucksUnderAnObstacleAndStopsAtAWall () {
+	public void Camera_DucksUnderAnObstacleAndStopsAtAWall () {
 		Play (21);
 		CarCameras cam = Find<CarCameras> ("Main Camera");
 		cam.SendMessage ("OnTriggerEnter", Thing ("Obstacle"));
@@ -86,7 +86,7 @@ public class LevelTests : World {
 
 	// leaving the obstacle before the duck has settled: the camera rises back at once, the duck's lerps stopped
 	[Fact]
-	public void J21_Camera_LeavingAnObstacleMidDuckRisesBack () {
+	public void Camera_LeavingAnObstacleMidDuckRisesBack () {
 		Play (21);
 		CarCameras cam = Find<CarCameras> ("Main Camera");
 		Collider obstacle = Thing ("Obstacle");
@@ -108,7 +108,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J22_ParkInOrder_EachSpotTakesTheCarAndTheArrowAndCompassMoveOn () {
+	public void ParkInOrder_EachSpotTakesTheCarAndTheArrowAndCompassMoveOn () {
 		GameManager gm = Play (21);
 		MainParker[] spots = gm.allParkings;
 		Assert.False (spots [1].gameObject.activeSelf);
@@ -127,7 +127,7 @@ public class LevelTests : World {
 	[InlineData (0, 0f, true)]
 	[InlineData (0, 1f, false)]
 	[InlineData (1, 1f, true)]
-	public void J22_Spots_TakeTheCarStoppedCheckpointsRolling (int spot, float driven, bool taken) {
+	public void Spots_TakeTheCarStoppedCheckpointsRolling (int spot, float driven, bool taken) {
 		MainParker[] spots = Play (21).allParkings;
 		if (spot > 0) Host.Touch (spots [0], "OnTriggerStay");
 		UIManager.ui.Accelerator (driven);
@@ -139,14 +139,14 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J22_ReversePointer_ShowsForTheSpotThatWantsIt () {
+	public void ReversePointer_ShowsForTheSpotThatWantsIt () {
 		GameManager gm = Play (21);
 		Host.ParkAt (gm.allParkings [0]);
 		Assert.True (gm.myCar.GetComponentInChildren<DisplayPointer> ().pointingArrows.activeSelf);
 	}
 
 	[Fact]
-	public void J23_Win_SavesStarsOpensTheNextLevelAndChapterAndShowsTheStars () {
+	public void Win_SavesStarsOpensTheNextLevelAndChapterAndShowsTheStars () {
 		for (int n = 61; n < 70; n++) PlayerPrefs.SetInt ("Level" + n, 4);
 		GameManager gm = Play (70);
 		for (int i = 0; i < 3; i++) Host.Touch (Find<RestrictedArea> ("RestrictedArea"));
@@ -172,7 +172,7 @@ public class LevelTests : World {
 	[InlineData (4, 0, 2)]
 	[InlineData (5, 0, 2)]
 	[InlineData (5, 4, 4)]
-	public void J23_Stars_FromLivesLost (int lost, int before, int saved) {
+	public void Stars_FromLivesLost (int lost, int before, int saved) {
 		PlayerPrefs.SetInt ("Level21", before);
 		Play (21);
 		for (int i = 0; i < lost; i++) Host.Touch (Find<RestrictedArea> ("RestrictedArea"));
@@ -189,7 +189,7 @@ public class LevelTests : World {
 	[InlineData (100)]
 	[InlineData (120)]
 	[InlineData (140)]
-	public void J23_Stars_SavedUnderTheLastLevelOfEachChapter (int n) {
+	public void Stars_SavedUnderTheLastLevelOfEachChapter (int n) {
 		Play (n);
 		ParkAll ();
 		Assert.Equal (4, PlayerPrefs.GetInt ("Level" + n));
@@ -197,7 +197,7 @@ public class LevelTests : World {
 
 	// the bus chapter's last level (nextLevelName 0) saves its stars under level 20
 	[Fact]
-	public void J23_Stars_BusChaptersLastLevelSavedUnderLevel20 () {
+	public void Stars_BusChaptersLastLevelSavedUnderLevel20 () {
 		Play (20);
 		GameConstants.constants.currentMode = GameConstants.Modes.Best_Bus;
 		ParkAll ();
@@ -210,7 +210,7 @@ public class LevelTests : World {
 	[Theory]
 	[InlineData ("unlockRain", 81)]
 	[InlineData ("unlockSnow", 101)]
-	public void J23_Win_OpensRainOrSnowAtItsStars (string key, int firstLevel) {
+	public void Win_OpensRainOrSnowAtItsStars (string key, int firstLevel) {
 		PlayerPrefs.SetInt ("unlockbase", 1);
 		PlayerPrefs.SetInt ("unlockCarTest", 1);
 		Play (61);
@@ -223,7 +223,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J26_TimeLimit_CountsDownAndEndsWithTimeUp () {
+	public void TimeLimit_CountsDownAndEndsWithTimeUp () {
 		GameManager gm = Play (1);
 		Host.Wait (2);
 		Assert.False (UIManager.ui.levelEndPanel.activeSelf);
@@ -244,7 +244,7 @@ public class LevelTests : World {
 	[InlineData (101, "citysnownight,102")]
 	[InlineData (121, "roadsigns,122")]
 	[InlineData (100, "0")]
-	public void J27_Next_LoadsTheNextLevelWithItsEnvironment (int n, string scenes) {
+	public void Next_LoadsTheNextLevelWithItsEnvironment (int n, string scenes) {
 		Play (n);
 		ParkAll ();
 		UIManager.ui.nextButton.onClick.Invoke ();
@@ -258,7 +258,7 @@ public class LevelTests : World {
 	[InlineData (140, false, true, "")]
 	[InlineData (60, false, false, "YOU HAVE COMPLETED CAR CONTROL. COMPLETE ALL CHAPTERS TO GET YOUR LICENSE!")]
 	[InlineData (80, false, false, "STAY TUNED TO EXPLORE MORE OF CITY WITH YOUR FRIENDS!")]
-	public void J27_ChapterEnd_ShowsItsPanel (int n, bool licenceEarned, bool licence, string text) {
+	public void ChapterEnd_ShowsItsPanel (int n, bool licenceEarned, bool licence, string text) {
 		if (licenceEarned) foreach (int last in new[] { 20, 40, 60 }) PlayerPrefs.SetInt ("Level" + last, 2);
 		Play (n);
 		ParkAll ();
@@ -271,7 +271,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J27_RetryReloadsTheLevelAndHomeGoesToTheMenu () {
+	public void RetryReloadsTheLevelAndHomeGoesToTheMenu () {
 		int n = 11;
 		GameManager first = Play (n);
 		ParkAll ();
@@ -286,7 +286,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J28_TimeTrial_HandsControlToTheNextCarAfterAParking () {
+	public void TimeTrial_HandsControlToTheNextCarAfterAParking () {
 		GameManager gm = Play (60);
 		TimeTrail trial = Find<TimeTrail> ("TimeTrail");
 		Assert.Same (trial.cars [0].GetComponent<VehicleControl> (), gm.myCar);
@@ -304,7 +304,7 @@ public class LevelTests : World {
 	[InlineData ("GatePass", 0, "Barrier", "idel", "Exit_Stoper_Animation")]
 	[InlineData (null, 0, "CheckpointRing", "CheckPoint_Rotation", "CheckPoint_Rotation")]
 	[InlineData (null, 5, "CameraAnimation", null, "Empty")]
-	public void J29_Props_Animate (string touched, float wait, string animated, string before, string after) {
+	public void Props_Animate (string touched, float wait, string animated, string before, string after) {
 		Play (21);
 		Animator anim = Find<Animator> (animated);
 		Assert.Equal (before, anim.lastPlayedState);
@@ -314,7 +314,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J29_AiTraffic_StartsOnItsTriggerAndWaitsForTheCar () {
+	public void AiTraffic_StartsOnItsTriggerAndWaitsForTheCar () {
 		Play (21);
 		SWS.minimalMove ai = Find<SWS.minimalMove> ("AICar");
 		Host.Touch (Find<SWS.TriggerVehicle> ("AITrigger"));
@@ -337,7 +337,7 @@ public class LevelTests : World {
 
 	// the tick mark, hidden until it is asked for, shows for 2 s
 	[Fact]
-	public void J29_TickMark_ShowsFromHiddenForTwoSeconds () {
+	public void TickMark_ShowsFromHiddenForTwoSeconds () {
 		Play (21);
 		TickmarkScript tick = Find<TickmarkScript> ("Tickmark");
 		tick.gameObject.SetActive (false);
@@ -348,7 +348,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J29_ConeHidesWhenTouchedAndTheSignSitsOnTheRoad () {
+	public void ConeHidesWhenTouchedAndTheSignSitsOnTheRoad () {
 		Play (21);
 		DisableOnTOuch cone = Find<DisableOnTOuch> ("Cone");
 		Host.Touch (cone);
@@ -357,7 +357,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J30_SeamlessCity_SwapsCityAndRoadSignsAndCarriesTheCarThroughTheTunnel () {
+	public void SeamlessCity_SwapsCityAndRoadSignsAndCarriesTheCarThroughTheTunnel () {
 		ModeselectionScript modes = Launch ().modeselctionscreen.GetComponent<ModeselectionScript> ();
 		Hands.Stars (GameConstants.revive_6_stars);
 		modes.gameObject.SetActive (true);
@@ -385,7 +385,7 @@ public class LevelTests : World {
 	[InlineData (1, 1.7f, true)]
 	[InlineData (1, 2f, false)]
 	[InlineData (0, 0f, false)]
-	public void J31_LoadingScreen_RemovesItself (int firstTime, float wait, bool shown) {
+	public void LoadingScreen_RemovesItself (int firstTime, float wait, bool shown) {
 		PlayerPrefs.SetInt ("First Time", firstTime);
 		Play (21, false);
 		Host.Wait (wait);
@@ -393,7 +393,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J31_LoadLevelWithPercentage_ShowsTheScreenUntilTheLevelLoads () {
+	public void LoadLevelWithPercentage_ShowsTheScreenUntilTheLevelLoads () {
 		Play (21);
 		Loading.load.LoadLevelWithPercentage ("1");
 		Assert.True (Loading.load.loadingPercent.gameObject.activeSelf);
@@ -402,7 +402,7 @@ public class LevelTests : World {
 	}
 
 	[Fact]
-	public void J34_DriveSide_TheSettingsInALevelSwitchTheWheelAndPedals () {
+	public void DriveSide_TheSettingsInALevelSwitchTheWheelAndPedals () {
 		PlayerPrefs.SetInt ("drive", 2);
 		GameManager gm = Play (21);
 		Assert.Equal (GameManager.allDrives.RIGHT_HAND, gm.currentDrive);

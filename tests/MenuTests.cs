@@ -37,7 +37,7 @@ public class MenuTests : World {
 	static GameConstants Constants { get { return GameConstants.constants; } }
 
 	[Fact]
-	public void J1_Launch_ShowsTheMenuAfterASecondWithTheSavedVolume () {
+	public void Launch_ShowsTheMenuAfterASecondWithTheSavedVolume () {
 		PlayerPrefs.SetInt ("Volume", 0);
 		Host.Launch ();
 		Host.Wait (0.5f);
@@ -48,7 +48,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J1_UnlockedBuild_OpensEveryChapterAndTheFirstTenLevels () {
+	public void UnlockedBuild_OpensEveryChapterAndTheFirstTenLevels () {
 		Scenes.LockedBuild = false;
 		Launch ();
 		foreach (string key in new[] { "unlockbase", "unlockCarTest", "unlockCity", "unlockRain", "unlockSnow", "unlockroadsigns" })
@@ -58,7 +58,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J1_AwakeFlags_ClearThePrefsAndMakeThePlayerInvincible () {
+	public void AwakeFlags_ClearThePrefsAndMakeThePlayerInvincible () {
 		MainMenu menu = Launch ();
 		PlayerPrefs.SetInt ("Level1", 4);
 		menu.clearPlayerPrefs = menu.isInvinsible = true;
@@ -71,7 +71,7 @@ public class MenuTests : World {
 	[InlineData ("Allow", 2, true)]
 	[InlineData ("Close", 2, true)]
 	[InlineData ("Close", 0, false)]
-	public void J2_TapToContinue_AfterThreeSecondsOpensTheLicenceLevels (string answer, float wait, bool opens) {
+	public void TapToContinue_AfterThreeSecondsOpensTheLicenceLevels (string answer, float wait, bool opens) {
 		MainMenu menu = Launch ();
 		Host.Wait (wait);
 		Hands.Press (menu.mainMenu, "Play");
@@ -104,7 +104,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J3_ChapterCard_OpensAnUnlockedChapter () {
+	public void ChapterCard_OpensAnUnlockedChapter () {
 		MainMenu menu = Launch ();
 		PlayerPrefs.SetInt ("unlockCity", 1);
 		Hands.Press (Card (menu, "unlockCity"), "Open");
@@ -119,7 +119,7 @@ public class MenuTests : World {
 	[Theory]
 	[InlineData ("unlockbase")] [InlineData ("unlockCarTest")] [InlineData ("unlockCity")]
 	[InlineData ("unlockRain")] [InlineData ("unlockSnow")] [InlineData ("unlockroadsigns")] [InlineData ("unlockFree")]
-	public void J3_LockedChapter_StaysShutAndToasts (string key) {
+	public void LockedChapter_StaysShutAndToasts (string key) {
 		MainMenu menu = Launch ();
 		Hands.Stars (Need (key) - 1);
 		ChapterStatus card = Card (menu, key);
@@ -154,7 +154,7 @@ public class MenuTests : World {
 	[InlineData ("unlockbase", 0)] [InlineData ("unlockbase", -1)] [InlineData ("unlockCarTest", 0)] [InlineData ("unlockCarTest", -1)]
 	[InlineData ("unlockCity", 0)] [InlineData ("unlockCity", -1)] [InlineData ("unlockRain", 0)] [InlineData ("unlockRain", -1)]
 	[InlineData ("unlockSnow", 0)] [InlineData ("unlockSnow", -1)] [InlineData ("unlockroadsigns", 0)] [InlineData ("unlockroadsigns", -1)]
-	public void J3_ChapterCard_UnlocksAtItsStarsAndNotBelow (string key, int more) {
+	public void ChapterCard_UnlocksAtItsStarsAndNotBelow (string key, int more) {
 		MainMenu menu = Launch ();
 		Hands.Stars (Need (key) + more);
 		ChapterStatus card = Card (menu, key);
@@ -165,7 +165,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J4_Back_ReturnsToTheMainMenuClosingTheSettingsPageFirst () {
+	public void Back_ReturnsToTheMainMenuClosingTheSettingsPageFirst () {
 		MainMenu menu = Launch ();
 		Host.Wait (2);
 		menu.TapToContinue ();
@@ -187,7 +187,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J4_Escape_LeavesTheGarageTheFreeDrivePanelAndTheChaptersInTurn () {
+	public void Escape_LeavesTheGarageTheFreeDrivePanelAndTheChaptersInTurn () {
 		MainMenu menu = Launch ();
 		Hands.Press (menu.titleBar, "Garage");
 		Hands.Escape ();
@@ -204,7 +204,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J5_HomeFromALevel_ShowsTheMainMenu () {
+	public void HomeFromALevel_ShowsTheMainMenu () {
 		Play (21, false);
 		Hands.Press (UIManager.ui.levelEndPanel, "Home");
 		Host.Wait (1.2f);
@@ -228,7 +228,7 @@ public class MenuTests : World {
 	[InlineData (Sc.LEVEL_SELECT, Md.Road_Signs, "", "RoadSignsLevels")]
 	[InlineData (Sc.CAR_SELECT, Md.Licence_test, "", "CarSelect")]
 	[InlineData (Sc.MODE_SELECT, Md.Licence_test, "", "MainMenuPanel")]
-	public void J5_MenuStart_OpensTheScreenThePlayerCameFrom (Sc scene, Md mode, string from, string screen) {
+	public void MenuStart_OpensTheScreenThePlayerCameFrom (Sc scene, Md mode, string from, string screen) {
 		Launch ();
 		Constants.currentScene = scene;
 		Constants.currentMode = mode;
@@ -243,7 +243,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J6_ResetData_ClearsProgressAndReloadsTheMenu () {
+	public void ResetData_ClearsProgressAndReloadsTheMenu () {
 		MainMenu menu = Launch ();
 		PlayerPrefs.SetInt ("Level1", 4);
 		menu.ResetData ();
@@ -257,7 +257,7 @@ public class MenuTests : World {
 	[InlineData (true, 4, true)]
 	[InlineData (false, 4, false)]
 	[InlineData (true, 3, false)]
-	public void J6_FourTouches_OpenEverythingOnlyWhenUnlockable (bool unlockable, int touches, bool opens) {
+	public void FourTouches_OpenEverythingOnlyWhenUnlockable (bool unlockable, int touches, bool opens) {
 		MainMenu menu = Launch ();
 		menu.unlockable = unlockable;
 		Input.touchCount = touches;
@@ -270,7 +270,7 @@ public class MenuTests : World {
 	[Theory]
 	[InlineData (true)]
 	[InlineData (false)]
-	public void J7_MoreGames_OpensTheStoreOnlineAndAlertsOffline (bool online) {
+	public void MoreGames_OpensTheStoreOnlineAndAlertsOffline (bool online) {
 		MainMenu menu = Launch ();
 		if (!online) Application.internetReachability = NetworkReachability.NotReachable;
 		Hands.Press (menu.mainMenu, "MoreGames");
@@ -283,7 +283,7 @@ public class MenuTests : World {
 	[InlineData ("Yes", true)]
 	[InlineData ("No", false)]
 	[InlineData ("cancel", false)]
-	public void J7_Quit_OnExitOrYesOnly (string how, bool quits) {
+	public void Quit_OnExitOrYesOnly (string how, bool quits) {
 		MainMenu menu = Launch ();
 		EtceteraAndroidManager.alertButtonClickedEvent += menu.quit;
 		EtceteraAndroidManager.alertCancelledEvent += menu.NOquit;
@@ -300,7 +300,7 @@ public class MenuTests : World {
 	[Theory]
 	[InlineData (true)]
 	[InlineData (false)]
-	public void J8_Download_ShowsTheDownloadOnlineAndAlertsOffline (bool online) {
+	public void Download_ShowsTheDownloadOnlineAndAlertsOffline (bool online) {
 		MainMenu menu = Launch ();
 		if (!online) Application.internetReachability = NetworkReachability.NotReachable;
 		menu.openSnow ();
@@ -318,7 +318,7 @@ public class MenuTests : World {
 	[InlineData ("Download", "Download Now")]
 	[InlineData ("later_download", "Download Later")]
 	[InlineData ("Cancel_download", "Abort Download")]
-	public void J8_DownloadAnswers_CloseAndLogTheirSource (string answer, string name) {
+	public void DownloadAnswers_CloseAndLogTheirSource (string answer, string name) {
 		MainMenu menu = Launch ();
 		bool cancel = answer == "Cancel_download";
 		for (int from = 1; from <= 3; from++) {
@@ -336,7 +336,7 @@ public class MenuTests : World {
 	[Theory]
 	[InlineData (true)]
 	[InlineData (false)]
-	public void J9_GameCenter_ShowsAchievementsOrSignsIn (bool signedIn) {
+	public void GameCenter_ShowsAchievementsOrSignsIn (bool signedIn) {
 		MainMenu menu = Launch ();
 		PlayGameServices.SignInForTest (signedIn);
 		int before = PlayGameServices.AuthenticateCalls;
@@ -353,7 +353,7 @@ public class MenuTests : World {
 	[InlineData (2, 2, false, 1, false)]
 	[InlineData (2, 3, false, 2, false)]
 	[InlineData (2, 4, false, 3, false)]
-	public void J10_LevelButton_ShowsItsLockStarsOrPulse (int level, int saved, bool locked, int stars, bool pulse) {
+	public void LevelButton_ShowsItsLockStarsOrPulse (int level, int saved, bool locked, int stars, bool pulse) {
 		MainMenu menu = Launch ();
 		PlayerPrefs.SetInt ("Level" + level, saved);
 		SelectLevelButtons b = Licence (menu).GetComponentsInChildren<SelectLevelButtons> ().First (x => x.myButtonNumber == level);
@@ -374,7 +374,7 @@ public class MenuTests : World {
 	[InlineData (60, "60")]
 	[InlineData (61, "cityday,61")]
 	[InlineData (62, "citynight,62")]
-	public void J11_LevelButton_LoadsTheChaptersEnvironmentAndTheLevel (int level, string scenes) {
+	public void LevelButton_LoadsTheChaptersEnvironmentAndTheLevel (int level, string scenes) {
 		Launch ();
 		Constants.freeMode = FreeMode.modes.night;
 		Play (level, false);
@@ -389,7 +389,7 @@ public class MenuTests : World {
 	[InlineData (FreeMode.modes.snow, "citysnowday,free")]
 	[InlineData (FreeMode.modes.rain, "citydayrain,free")]
 	[InlineData (FreeMode.modes.roadsignsdaymode, "roadsigns,freeRoadSigns")]
-	public void J11_FreeDrive_LoadsTheModesCityAndTheFreeLevel (FreeMode.modes mode, string scenes) {
+	public void FreeDrive_LoadsTheModesCityAndTheFreeLevel (FreeMode.modes mode, string scenes) {
 		MainMenu menu = Launch ();
 		Hands.Press (menu.titleBar, "Chapters");
 		ModeselectionScript.instance.showLevelSelectPanel ();
@@ -400,7 +400,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J12_Arrows_MoveBetweenTheChaptersPages () {
+	public void Arrows_MoveBetweenTheChaptersPages () {
 		LevelSelectionAnim anim = Licence (Launch ()).LevelSelectAnimReference;
 		anim.right.onClick.Invoke ();
 		Assert.Equal (1, anim.currentPanel);
@@ -422,7 +422,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J12_NextAndPrev_PageTheLevelSelection () {
+	public void NextAndPrev_PageTheLevelSelection () {
 		LevelSelection select = Licence (Launch ());
 		Assert.False (select.prevButton.activeSelf);
 		Hands.Press (select, "Next");
@@ -444,7 +444,7 @@ public class MenuTests : World {
 	[InlineData (1, 60, 1)]
 	[InlineData (0, 300, 0)]
 	[InlineData (1, -300, 1)]
-	public void J12_Swipe_TurnsThePage (int page, float dx, int turnedTo) {
+	public void Swipe_TurnsThePage (int page, float dx, int turnedTo) {
 		MainMenu menu = Launch ();
 		PlayerPrefs.SetInt ("status", page);
 		LevelSelectionAnim anim = Licence (menu).LevelSelectAnimReference;
@@ -465,7 +465,7 @@ public class MenuTests : World {
 	[InlineData (4, "status6")]
 	[InlineData (5, "status5")]
 	[InlineData (6, "status7")]
-	public void J12_Chapter_ReopensOnItsRememberedPage (int chapter, string key) {
+	public void Chapter_ReopensOnItsRememberedPage (int chapter, string key) {
 		Scenes.LockedBuild = false;
 		MainMenu menu = Launch ();
 		PlayerPrefs.SetInt (key, 1);
@@ -479,7 +479,7 @@ public class MenuTests : World {
 	[InlineData (5, 0, -500, -800)]
 	[InlineData (25, -800, -1300, -1600)]
 	[InlineData (45, -1600, -300, 0)]
-	public void J12_Snap_ScrollsToTheLastChapterThenToTheNearestPoint (int lastPlayed, float at, float letGo, float snapsTo) {
+	public void Snap_ScrollsToTheLastChapterThenToTheNearestPoint (int lastPlayed, float at, float letGo, float snapsTo) {
 		MainMenu menu = Launch ();
 		GameConstants.lastPlayedLevel = lastPlayed;
 		Hands.Press (menu.titleBar, "Chapters");
@@ -496,7 +496,7 @@ public class MenuTests : World {
 	}
 
 	[Fact]
-	public void J13_LevelSelectSettings_SoundPagesAndDriveSide () {
+	public void LevelSelectSettings_SoundPagesAndDriveSide () {
 		LevelSelection s = Licence (Launch ());
 		s.SoundButton.onClick.Invoke ();
 		Assert.Equal (0, AudioListener.volume);
@@ -536,7 +536,7 @@ public class MenuTests : World {
 	[Theory]
 	[InlineData (1, 1, 0)]
 	[InlineData (2, 0, 1)]
-	public void J13_LevelSelect_StartsFromTheSavedSettings (int drive, int volume, int page) {
+	public void LevelSelect_StartsFromTheSavedSettings (int drive, int volume, int page) {
 		MainMenu menu = Launch ();
 		PlayerPrefs.SetInt ("drive", drive);
 		PlayerPrefs.SetInt ("Volume", volume);
@@ -557,7 +557,7 @@ public class MenuTests : World {
 	[InlineData ("GoToMainMenu", "0,Garage")]
 	[InlineData ("OpenSettings", "0,Settings")]
 	[InlineData ("OpenSettings while turning", "0")]
-	public void J14_Navigation_LoadsItsScenes (string handler, string scenes) {
+	public void Navigation_LoadsItsScenes (string handler, string scenes) {
 		LevelSelection s = Licence (Launch ());
 		if (handler.EndsWith (" while turning")) s.LevelSelectAnimReference.RightBtn ();
 		typeof (LevelSelection).GetMethod (handler.Split (' ') [0]).Invoke (s, null);

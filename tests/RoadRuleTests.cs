@@ -59,7 +59,7 @@ public class RoadRuleTests : World {
 	// each broken rule and each crash takes a life, none with the combo bought
 	[Theory]
 	[MemberData (nameof (Rules))]
-	public void J24_RoadRules_BreakingOneTakesALife (string rule, bool combo) {
+	public void RoadRules_BreakingOneTakesALife (string rule, bool combo) {
 		GameConstants.ComboPurchased = combo;
 		GameManager gm = Play (21);
 		Meet (rule);
@@ -75,7 +75,7 @@ public class RoadRuleTests : World {
 	[InlineData ("SpeedLimit")]
 	[InlineData ("StopLine1")]
 	[InlineData ("StopLine")]
-	public void J24_RoadRules_KeepingOneCostsNothing (string rule) {
+	public void RoadRules_KeepingOneCostsNothing (string rule) {
 		GameManager gm = Play (21);
 		Meet (rule, keep: true);
 		Assert.Equal (6, gm.currentDamage);
@@ -85,7 +85,7 @@ public class RoadRuleTests : World {
 	[Theory]
 	[InlineData (0f, 2)]
 	[InlineData (-90f, 5)]
-	public void J24_WrongSide_Warns (float heading, int notificationTime) {
+	public void WrongSide_Warns (float heading, int notificationTime) {
 		GameManager gm = Play (21);
 		gm.myCar.transform.eulerAngles = new Vector3 (0, heading, 0);
 		Meet ("WrongSide");
@@ -94,7 +94,7 @@ public class RoadRuleTests : World {
 	}
 
 	[Fact]
-	public void J24_NoLivesLeft_LosesAndShowsTheLoseScreen () {
+	public void NoLivesLeft_LosesAndShowsTheLoseScreen () {
 		GameManager gm = Play (21);
 		for (int i = 0; i < 5; i++) Meet ("UTurn");
 		Host.Wait (0.1f);
@@ -114,7 +114,7 @@ public class RoadRuleTests : World {
 	[InlineData (RuntimePlatform.Android, false, NetworkReachability.ReachableViaCarrierDataNetwork, false)]
 	[InlineData (RuntimePlatform.Android, true, NetworkReachability.NotReachable, false)]
 	[InlineData (RuntimePlatform.OSXEditor, false, NetworkReachability.NotReachable, true)]
-	public void J25_Revive_OfferedThenTheLoseScreen (RuntimePlatform platform, bool video, NetworkReachability net, bool offered) {
+	public void Revive_OfferedThenTheLoseScreen (RuntimePlatform platform, bool video, NetworkReachability net, bool offered) {
 		GameManager gm = Play (21);
 		Application.platform = platform;
 		Application.internetReachability = net;
@@ -137,7 +137,7 @@ public class RoadRuleTests : World {
 	[InlineData (121, "UTurn", "RETRY!", "FOLLOW THE RULES!")]
 	[InlineData (121, "Crash", "CRASHED!", "TOO MANY ACCIDENTS!")]
 	[InlineData (61, "UTurn", "CRASHED!", "TOO MANY ACCIDENTS!")]
-	public void J25_LoseScreen_Texts (int level, string rule, string title, string reason) {
+	public void LoseScreen_Texts (int level, string rule, string title, string reason) {
 		Play (level);
 		Lose (rule);
 		Transform screen = UIManager.ui.GetComponent<LevelEnd> ().loseScreen.transform;
@@ -150,7 +150,7 @@ public class RoadRuleTests : World {
 	[InlineData (0, false, false)]
 	[InlineData (1, false, true)]
 	[InlineData (0, true, true)]
-	public void J25_LoseScreen_NextOnlyToAnOpenLevel (int nextOpen, bool retried, bool enabled) {
+	public void LoseScreen_NextOnlyToAnOpenLevel (int nextOpen, bool retried, bool enabled) {
 		PlayerPrefs.SetInt ("Level12", nextOpen);
 		GameManager gm = Play (11);
 		if (retried) {

@@ -57,7 +57,7 @@ public class SettingsTests : World {
 	[Theory]
 	[InlineData (false)]
 	[InlineData (true)]
-	public void J32_SettingsDocument_IsApplied (bool changed) {
+	public void SettingsDocument_IsApplied (bool changed) {
 		JsonNode doc = JsonNode.Parse (File.ReadAllText (Document));
 		if (changed) doc = Write (d => {
 			foreach (var n in numbers) {
@@ -86,7 +86,7 @@ public class SettingsTests : World {
 	[InlineData (null)]
 	[InlineData ("{ \"result\": ")]
 	[InlineData ("{}")]
-	public void J32_MissingOrBrokenDocument_LeavesTheDefaults (string text) {
+	public void MissingOrBrokenDocument_LeavesTheDefaults (string text) {
 		if (text != null) File.WriteAllText (Path.Combine (dir, "init"), text);
 		Scenes.SettingsUrl = "file://" + dir + "/init";
 		int[] defaults = Applied (2);
@@ -102,7 +102,7 @@ public class SettingsTests : World {
 	[Theory]
 	[InlineData (3, 5)]
 	[InlineData (2, 3)]
-	public void J32_LevelLoad_FetchesTheDocumentAgainAfterInterstitFreqGames (int games, int freq) {
+	public void LevelLoad_FetchesTheDocumentAgainAfterInterstitFreqGames (int games, int freq) {
 		Write (d => { });
 		Assert.True (LaunchAndLoad ());
 		Write (d => d ["result"] ["interstitial_freq "] = 5);
@@ -114,7 +114,7 @@ public class SettingsTests : World {
 	}
 
 	[Fact]
-	public void J33_RateUs_ShowsOnlyAfterTheFirstCalls () {
+	public void RateUs_ShowsOnlyAfterTheFirstCalls () {
 		for (int call = 1; call <= 3; call++) rateuscount.ShowRateUsPopUps ();
 		Assert.Empty (EtceteraAndroid.Alerts);
 		rateuscount.ShowRateUsPopUps ();
@@ -123,7 +123,7 @@ public class SettingsTests : World {
 	}
 
 	[Fact]
-	public void J33_GameData_LoginChoicePersistsAndClearLevelDataResets () {
+	public void GameData_LoginChoicePersistsAndClearLevelDataResets () {
 		GameData.shouldAttemptLogin = true;
 		Assert.Equal (1, PlayerPrefs.GetInt ("shouldAttemptLogin"));
 		Assert.True (GameData.shouldAttemptLogin);
