@@ -83,14 +83,14 @@ public class MainMenu : MonoBehaviour {
 
 		 tapped = false;
         GameConstants.totalStars = 0;
-		for(int iAux = 1; iAux <= 40; iAux++){
-            if(PlayerPrefs.GetInt("Level"+iAux)==2){
+		for(int level = 1; level <= 40; level++){
+            if(PlayerPrefs.GetInt("Level"+level)==2){
 				GameConstants.totalStars+=1;
 			}
-			else if(PlayerPrefs.GetInt("Level"+iAux)==3){
+			else if(PlayerPrefs.GetInt("Level"+level)==3){
 				GameConstants.totalStars+=2;
 			}
-            else if(PlayerPrefs.GetInt("Level"+iAux)==4){
+            else if(PlayerPrefs.GetInt("Level"+level)==4){
 				GameConstants.totalStars+=3;
 			}
 		}

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class DisplayPointer : MonoBehaviour {
 	public GameObject pointingArrows;
-	private Transform _object;
+	private Transform target;
 	private bool lookat = false;
 
 	// Use this for initialization
@@ -13,16 +13,16 @@ public class DisplayPointer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (_object != null && lookat)
+		if (target != null && lookat)
 		{
-			transform.LookAt( _object.transform.position);
+			transform.LookAt( target.transform.position);
 		}
 	}
 
 	public void EnablePointer( Transform obj)
 	{
 		pointingArrows.SetActive( true);
-		_object = obj;
+		target = obj;
 		StopCoroutine( "directToward");
 		StartCoroutine( "directToward");
 

@@ -33,7 +33,7 @@ public class TimeTrail : MonoBehaviour {
 				GameManager.gameManager.chagecarfortimetrial(cars[j]);	
 				
 				GameManager.gameManager.timer=0f;
-				int abd=GameManager.gameManager.timeRemaining+timers[j];
+				int timeWithBonus=GameManager.gameManager.timeRemaining+timers[j];
 				cam.startUpdatingCamera=true;
 				StartCoroutine(tag.LerpToVehicle(cars [i].transform));
 				

@@ -14,10 +14,10 @@ public class Caltime : MonoBehaviour {
 	{
 		timeRemaining = maxTimeInSeconds-besttime;
 		float ideal_time = 0;
-		int T = maxTimeInSeconds;
-		int d = maxTimeInSeconds-timeRemaining;
-		int h = 3 - currentDamage;
-		ideal_time = ( 1 - Mathf.Sqrt((float)d/(float)T ))/(1+0.35f*h);
+		int maxTime = maxTimeInSeconds;
+		int elapsedTime = maxTimeInSeconds-timeRemaining;
+		int damageTaken = 3 - currentDamage;
+		ideal_time = ( 1 - Mathf.Sqrt((float)elapsedTime/(float)maxTime ))/(1+0.35f*damageTaken);
 		Debug.Log("ideal time:"+ideal_time);
 	}
 

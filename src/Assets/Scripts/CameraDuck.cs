@@ -7,7 +7,7 @@ public class CameraDuck : MonoBehaviour
 	
 	public void Start () 
 	{
-		cam = ((Camera)Camera.main).GetComponent<CarCameras>();
+		cam = Camera.main.GetComponent<CarCameras>();
 
 		normDistance=13.33f;
 		normHeight=6.5f;

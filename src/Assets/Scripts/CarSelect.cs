@@ -779,7 +779,7 @@ public class CarSelect : MonoBehaviour {
 	public Dictionary<string,string> achievementcount()
 	{
 		
-		int achievementcount = (int)PlayerPrefs.GetInt("achievementcount");
+		int achievementcount = PlayerPrefs.GetInt("achievementcount");
 		PlayerPrefs.SetInt("achievementcount",achievementcount+1);
 		
 		Dictionary<string,string> value1 =  new Dictionary<string,string>();
@@ -868,18 +868,18 @@ public class CarSelect : MonoBehaviour {
 		UpdateAllStats ();
 	}
 
-	public void SelectColor(GameObject temp){
+	public void SelectColor(GameObject colorButton){
 
-		currentCar.GetComponent<Cars> ().myBodyMaterial.color = currentCar.GetComponent<Cars> ().myColorOptions [temp.GetComponent<ColorButtons>().myColorNumber];
-		currentCar.GetComponent<Cars> ().currentColor = temp.GetComponent<ColorButtons>().myColorNumber;
+		currentCar.GetComponent<Cars> ().myBodyMaterial.color = currentCar.GetComponent<Cars> ().myColorOptions [colorButton.GetComponent<ColorButtons>().myColorNumber];
+		currentCar.GetComponent<Cars> ().currentColor = colorButton.GetComponent<ColorButtons>().myColorNumber;
 
 
 
 	}
 
-	public void SelectColorFromPalette(int num){
+	public void SelectColorFromPalette(int colorNumber){
 		Cars car = FindObjectOfType<Cars>();
-		car.SwitchColor(num);
+		car.SwitchColor(colorNumber);
 	}
 
 	//////////////////////////////////////////////////PURCHASE COMBO//////////////////////////////////

@@ -15,7 +15,7 @@ public class ChapterStatus : MonoBehaviour {
 	int Stars_achived;
 	bool isLicence = false;
 	public Text[] lockcondition;
-	bool endcoroutine = false;
+	bool toastShowing = false;
 	static Dictionary<string, int> js;
 
 	// Use this for initialization
@@ -145,7 +145,7 @@ public class ChapterStatus : MonoBehaviour {
 	{
 		if(PlayerPrefs.GetInt(playerprefs_name) != 1)
 		{
-			if(!endcoroutine)
+			if(!toastShowing)
 			{
 			StartCoroutine(showtoast(1));
 			}
@@ -171,7 +171,7 @@ public class ChapterStatus : MonoBehaviour {
 			}else if(playerprefs_name=="unlockFree"){
 				print("here here");
 				FlurryHelper.LogEvent("Select Free Drive - Locked");
-				if(_totalstars < GameConstants.revive_3_stars && !endcoroutine){
+				if(_totalstars < GameConstants.revive_3_stars && !toastShowing){
 				StartCoroutine(showtoast(1));
 				}
 			}
@@ -185,16 +185,16 @@ public class ChapterStatus : MonoBehaviour {
 	IEnumerator showtoast(float time)
 	{
 		toast.SetActive(true);
-		endcoroutine = true;
+		toastShowing = true;
 		yield return new WaitForSeconds(time);
 		toast.SetActive(false);
-		endcoroutine = false;
+		toastShowing = false;
 		StopCoroutine("showtoast");
 	}
 
 	public void HideToast() 
 	{
-		endcoroutine = false;
+		toastShowing = false;
 		toast.SetActive(false);
 	}
 }

@@ -16,11 +16,11 @@ public class Compass : MonoBehaviour {
 	}
 
 	void Update () {
-		Transform s0 = GameManager.gameManager.currentParkingspot.transform; 
+		Transform spot = GameManager.gameManager.currentParkingspot.transform; 
 
-		Vector3 nextPosition =  new  Vector3(s0.position.x, s0.position.y + _distance/10, s0.position.z);
+		Vector3 nextPosition =  new  Vector3(spot.position.x, spot.position.y + _distance/10, spot.position.z);
 		transform.LookAt(nextPosition);
-		Vector3 pos = s0.position;
+		Vector3 pos = spot.position;
 		pos.y=transform.position.y;
 		Quaternion rotation = Quaternion.LookRotation(pos - transform.position);
 		transform.rotation = Quaternion.Slerp(transform.rotation, rotation,  5*Time.deltaTime);

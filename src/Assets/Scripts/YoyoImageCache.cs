@@ -10,7 +10,7 @@ public class YoyoImageCache : MonoBehaviour
 	public static string clickURL="";
 	public static string campaign="";
 	public string url = "http://api.example/games/init?game_id=YOUR_GAME_ID";
-	string oldURL="";
+	string oldCampaign="";
 
 	//For ads
 	public static string menuPromo1 = "";
@@ -52,7 +52,7 @@ public class YoyoImageCache : MonoBehaviour
 
 		if (req.error == null) 
 		{	
-			oldURL = campaign;
+			oldCampaign = campaign;
 			Hashtable reqData1 = (Hashtable) MiniJSON.jsonDecode(req.text);
 			Hashtable result1 = reqData1 ["result"] as Hashtable; 
 			Hashtable promo1 = result1["ingame_promo"] as Hashtable;
@@ -434,7 +434,7 @@ public class YoyoImageCache : MonoBehaviour
 				print(two["campaign"].ToString());
 				
 				campaign = promo1["campaign"].ToString();
-				if(campaign == oldURL)
+				if(campaign == oldCampaign)
 					yield return null;
 				
 				wwwUrl = new WWW(promo1["image_url"].ToString());
@@ -464,7 +464,7 @@ public class YoyoImageCache : MonoBehaviour
 				}
 				
 				wwwUrl = new WWW(promo1["image_url"].ToString());
-				oldURL = campaign;
+				oldCampaign = campaign;
 				yield return wwwUrl;
 				bUrlLoad = true;
 				clickURL = promo1["click_url"].ToString();

@@ -711,9 +711,9 @@ public class GameManager : MonoBehaviour
     {
         int achievementcount = PlayerPrefs.GetInt("achievementcount");
         PlayerPrefs.SetInt("achievementcount", achievementcount + 1);
-        Dictionary<string, string> ka = new Dictionary<string, string>();
-        ka.Add("Properties:", PlayerPrefs.GetInt("achievementcount").ToString());
-        return ka;
+        Dictionary<string, string> param = new Dictionary<string, string>();
+        param.Add("Properties:", PlayerPrefs.GetInt("achievementcount").ToString());
+        return param;
     }
 
 
@@ -1122,14 +1122,14 @@ public class GameManager : MonoBehaviour
                     float stars = 0;
                     int maxtime = maxTimeInSeconds;
                     int elapsedtime = maxTimeInSeconds - timeRemaining;
-                    int currentdamage = maxDamage - currentDamage;
+                    int damageTaken = maxDamage - currentDamage;
                     Debug.Log("Maxdamage: " + maxDamage+ "CurrentDamage: " + currentDamage);
                     int stars1 = 0;
 
-                    stars = (1 - Mathf.Sqrt((float)elapsedtime / (float)maxtime)) / (1 + 0.35f * currentdamage);
+                    stars = (1 - Mathf.Sqrt((float)elapsedtime / (float)maxtime)) / (1 + 0.35f * damageTaken);
 
 
-                    switch (currentdamage)
+                    switch (damageTaken)
                     {
                         case 0:
                             stars1 = 4;
